@@ -1,0 +1,12 @@
+namespace TorsaRen.Develop.Sample
+{
+    /// <summary>
+    /// Holds no state or behaviour.
+    /// </summary>
+    internal class TransactionNode
+    {
+        public TransactionNode()
+        {
+        }
+    }
+}
