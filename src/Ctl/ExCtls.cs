@@ -12,7 +12,7 @@ namespace TorsaRen.Ctl
         /// </summary>
         /// <param name="ctl"></param>
         /// <returns></returns>
-        public static Form GetControlParentForm(Control ctl)
+        public static Form GetControlParentForm(this Control ctl)
         {
             // The loop stops at the first Form ancestor; a null check inside is needed because
             // "null is Form" is false, so a detached control would otherwise loop forever.

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using TorsaRen.Extend;
 using TorsaRen.Framework.Config;
 using TorsaRen.Ctl;
-using TorsaRen.Log;
 
 
 namespace TorsaRen.CtlExtend

@@ -9,7 +9,7 @@ namespace TorsaRen.Extend
 		/// Null gives the literal text "is Null", never an empty string, so the result is meant for
 		/// display or logs.
 		/// </summary>
-		public static string ToStr(Object obj)
+		public static string ToStr(this Object obj)
 		{
 			if (obj == null)
 			{
@@ -57,7 +57,7 @@ namespace TorsaRen.Extend
 		/// Null, "", DateTime.MinValue and Guid.Empty count as default; other reference types never
 		/// do.
 		/// </summary>
-		public static bool IsDefault(object obj)
+		public static bool IsDefault(this object obj)
 		{
 			if (obj == null)
 			{
@@ -89,7 +89,7 @@ namespace TorsaRen.Extend
 			return false;
 		}
 
-		public static string GetTypeName(Object value)
+		public static string GetTypeName(this Object value)
 		{
 			if (value == null)
 			{

@@ -104,7 +104,7 @@ namespace TorsaRen.Extend
         /// <summary>
         /// string to hex str 2个字节（1个unicode 编码的1个char）转4位 hex
         /// </summary>
-        public static string GetHexStr(string value)
+        public static string GetHexStr(this string value)
         {
             // Null and empty are returned as they are, never as "".
             if (string.IsNullOrEmpty(value))
@@ -134,7 +134,7 @@ namespace TorsaRen.Extend
         /// <summary>
         /// hex to string，hex长度：4的倍数
         /// </summary>
-        public static string HexStrToString(string HexStr)
+        public static string HexStrToString(this string HexStr)
         {
             if (string.IsNullOrEmpty(HexStr))
             {
@@ -196,7 +196,7 @@ namespace TorsaRen.Extend
         /// <summary>
         /// ???int32??hex
         /// </summary>
-        public static string GetHexStr(Int32 value) { return ByteArrToHexStr(BitConverter.GetBytes(value)); }
+        public static string GetHexStr(this Int32 value) { return ByteArrToHexStr(BitConverter.GetBytes(value)); }
         /// <summary>
         /// ???int64??hex
         /// </summary>
@@ -364,7 +364,7 @@ namespace TorsaRen.Extend
         /// <summary>
         /// ???int32?????hex??
         /// </summary>
-        public static int GetHexLen(Int32 value) { return 8; }
+        public static int GetHexLen(this Int32 value) { return 8; }
         /// <summary>
         /// ???int64?????hex??
         /// </summary>

@@ -5,12 +5,12 @@ using System.Text;
 namespace TorsaRen.Extend {
   public static class ExString {
     //-------------------------------------------------------
-    public static bool IsNullOrEmpty(string S) {
+    public static bool IsNullOrEmpty(this string S) {
       return string.IsNullOrEmpty(S);
     }
 
     //-------------------------------------------------------
-    public static string SafeTrim(string S) {
+    public static string SafeTrim(this string S) {
       if (S == null) {
         return null;
       } else {
@@ -89,7 +89,7 @@ namespace TorsaRen.Extend {
     }
 
     //-------------------------------------------------------
-    public static string SafeSubstring(string S, int startIndex, int length) {
+    public static string SafeSubstring(this string S, int startIndex, int length) {
       if (S == null) {
         S = "";
       }

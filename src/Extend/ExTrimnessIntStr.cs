@@ -1,4 +1,5 @@
 using System;
+using TorsaRen.Extend.Extend;
 
 namespace TorsaRen.Extend
 {
@@ -20,7 +21,7 @@ namespace TorsaRen.Extend
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        public static int Length(Int16 value)
+        public static int Length(this Int16 value)
         {
             return cInt16StrLength;
         }
@@ -191,7 +192,7 @@ namespace TorsaRen.Extend
         /// </summary>
         /// <param name="strValue"></param>
         /// <returns></returns>
-        public static Int16 TryToInt16(string strValue, Int16 defaultValue)
+        public static Int16 TryToInt16(this string strValue, Int16 defaultValue)
         {
             return ExConvert.TryToInt16(strValue.Trim(), defaultValue);
         }
@@ -201,7 +202,7 @@ namespace TorsaRen.Extend
         /// </summary>
         /// <param name="strValue"></param>
         /// <returns></returns>
-        public static Int32 TryToInt32(string strValue, Int32 defaultValue)
+        public static Int32 TryToInt32(this string strValue, Int32 defaultValue)
         {
             return ExConvert.TryToInt32(strValue.Trim(), defaultValue);
         }
@@ -211,7 +212,7 @@ namespace TorsaRen.Extend
         /// </summary>
         /// <param name="strValue"></param>
         /// <returns></returns>
-        public static Int64 TryToInt64(string strValue, Int64 defaultValue)
+        public static Int64 TryToInt64(this string strValue, Int64 defaultValue)
         {
             return ExConvert.TryToInt64(strValue.Trim(), defaultValue);
         }

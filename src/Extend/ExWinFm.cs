@@ -79,7 +79,7 @@ namespace TorsaRen.Extend
 
         #region 按键 OR 按钮 操作
 
-        public static void ControlClick(ToolStripItem toolStrip)
+        public static void ControlClick(this ToolStripItem toolStrip)
         {
             if (toolStrip.Enabled)
             {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using TorsaRen.Framework.Config;
 using TorsaRen.Framework.GridBind;
-using TorsaRen.Framework.ComCtl.WithForm;
 
 namespace TorsaRen.CtlExtend.SelectForm {
     public partial class SelectSingleFm<T> : SelectBaseFm where T : class {

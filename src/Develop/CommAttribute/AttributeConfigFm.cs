@@ -4,10 +4,8 @@ using System.Windows.Forms;
 
 using TorsaRen.Extend;
 using TorsaRen.Ctl;
-using TorsaRen.Database;
 using TorsaRen.Framework;
 using TorsaRen.Framework.ORM;
-using TorsaRen.Framework.Exception;
 using TorsaRen.Framework.Config;
 using TorsaRen.CtlExtend;
 using TorsaRen.Framework.Log;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TorsaRen.Extend.Extend;
-using TorsaRen.Extend.UI;
 using System.Windows.Forms;
-using TorsaRen.DalbeMex.COM;
 
 namespace TorsaRen.Develop.CommAttribute {
   /// <summary>

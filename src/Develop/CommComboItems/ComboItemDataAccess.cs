@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using TorsaRen.Framework.CommWhere;
 using TorsaRen.Framework.ORM;
-using TorsaRen.Framework.UIData;
 using TorsaRen.DB;
 using TorsaRen.Extend;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 
 using TorsaRen.Framework.CommWhere;
-using TorsaRen.Framework.Data;
 using TorsaRen.Extend;
 
 

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using TorsaRen.CtlExtend;
+using ExButton = TorsaRen.CtlExtend.ExButton;
 
 namespace TorsaRen.Develop.CtlExtend
 {

@@ -27,6 +27,11 @@ namespace TorsaRen.Extend.Collections
 
         #region IList<T> 成员
 
+        public int IndexOf(T item)
+        {
+            return Array.IndexOf(Value, item);
+        }
+
         /// <summary>
         /// Size-changing members throw because an array's length is fixed.
         /// </summary>
@@ -57,6 +62,11 @@ namespace TorsaRen.Extend.Collections
         #endregion
 
         #region ICollection<T> 成员
+
+        public bool Contains(T item)
+        {
+            return IndexOf(item) >= 0;
+        }
 
         public void Add(T item)
         {

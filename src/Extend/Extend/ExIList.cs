@@ -35,7 +35,7 @@ namespace TorsaRen.Extend.Extend
 		/// A List&lt;T&gt; is sorted in place; any other list is sorted through a copy and written
 		/// back slot by slot.
 		/// </summary>
-		public static void Sort<T>(IList<T> Value, Comparison<T> comparison)
+		public static void Sort<T>(this IList<T> Value, Comparison<T> comparison)
 			where T : class
 		{
 			if (Value == null || Value.Count == 0)
@@ -61,7 +61,7 @@ namespace TorsaRen.Extend.Extend
 		/// <typeparam name="T"></typeparam>
 		/// <param name="SValue"></param>
 		/// <returns></returns>
-		public static T[] ToArray<T>(IList<T> SValue)
+		public static T[] ToArray<T>(this IList<T> SValue)
 		{
 			if (SValue == null)
 			{
@@ -115,7 +115,7 @@ namespace TorsaRen.Extend.Extend
 			}
 		}
 
-		public static void Append<T>(IList<T> SValue, IList<T> TValue)
+		public static void Append<T>(this IList<T> SValue, IList<T> TValue)
 		{
 			if (SValue == null || SValue.Count == 0)
 			{
@@ -221,7 +221,7 @@ namespace TorsaRen.Extend.Extend
 		/// <summary>
 		/// A null source gives an empty list, because Append returns early on null.
 		/// </summary>
-		public static IList<T> GetCopy<T>(IList<T> s)
+		public static IList<T> GetCopy<T>(this IList<T> s)
 		{
 			IList<T> rtn = new List<T>();
 			Append<T>(s, rtn);

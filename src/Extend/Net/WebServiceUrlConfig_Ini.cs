@@ -1,4 +1,3 @@
-using TorsaRen.Extend.IO;
 using TorsaRen.Framework.Config;
 
 namespace TorsaRen.Extend.Net

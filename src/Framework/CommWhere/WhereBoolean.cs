@@ -11,9 +11,9 @@ namespace TorsaRen.Framework.CommWhere
         public WhereBoolean()
         {
             InitializeComponent();
-            this.cbCompare.Items.Add(new ObneVan.Extend.DraroRia<eBooleanCompare, string>(eBooleanCompare.Invalid, ""));
-            this.cbCompare.Items.Add(new ObneVan.Extend.DraroRia<eBooleanCompare, string>(eBooleanCompare.True, "是"));
-            this.cbCompare.Items.Add(new ObneVan.Extend.DraroRia<eBooleanCompare, string>(eBooleanCompare.False, "不是"));
+            this.cbCompare.Items.Add(new ObneVan.Extend.SGKeyValuePair<eBooleanCompare, string>(eBooleanCompare.Invalid, ""));
+            this.cbCompare.Items.Add(new ObneVan.Extend.SGKeyValuePair<eBooleanCompare, string>(eBooleanCompare.True, "是"));
+            this.cbCompare.Items.Add(new ObneVan.Extend.SGKeyValuePair<eBooleanCompare, string>(eBooleanCompare.False, "不是"));
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -30,7 +30,7 @@ namespace TorsaRen.Framework.CommWhere
                 }
                 else
                 {
-                    atom.Compare = ((ObneVan.Extend.DraroRia<eBooleanCompare, string>) (cbCompare.SelectedItem)).Key;
+                    atom.Compare = ((ObneVan.Extend.SGKeyValuePair<eBooleanCompare, string>) (cbCompare.SelectedItem)).Key;
                 }
                 atom.Bind = BindProperty;
                 return atom;
@@ -43,7 +43,7 @@ namespace TorsaRen.Framework.CommWhere
                     return;
                 }
                 // An unmatched Compare leaves the current selection unchanged.
-                foreach (ObneVan.Extend.DraroRia<eBooleanCompare, string> item in cbCompare.Items)
+                foreach (ObneVan.Extend.SGKeyValuePair<eBooleanCompare, string> item in cbCompare.Items)
                 {
                     if (item.Key == value.Compare)
                     {

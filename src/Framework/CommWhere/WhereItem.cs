@@ -1,7 +1,6 @@
 using System;
 using TorsaRen.ObneVan.Extend;
 using TorsaRen.Extend;
-using TorsaRen.DB.Extend;
 using TorsaRen.DB;
 
 namespace TorsaRen.Framework.CommWhere
@@ -60,7 +59,7 @@ namespace TorsaRen.Framework.CommWhere
             this.Bind = bind;
             // true maps to Equal and false to UnEqual, so a condition built this way is always
             // enabled.
-            Compare = (value ? eBooleanCompare.Equal : eBooleanCompare.UnEqual);
+            Compare = (value ? eBooleanCompare.True : eBooleanCompare.False);
         }
 
         /// <summary>
@@ -106,7 +105,7 @@ namespace TorsaRen.Framework.CommWhere
         public WhereAtomBoolean(string bind, bool value)
         {
             this.Bind = bind;
-            Compare = (value ? eBooleanCompare.Equal : eBooleanCompare.UnEqual);
+            Compare = (value ? eBooleanCompare.True : eBooleanCompare.False);
         }
 
         /// <summary>
@@ -226,7 +225,7 @@ namespace TorsaRen.Framework.CommWhere
             {
                 // Enabled when either a time pattern or a value comparison is chosen, unlike the
                 // other types which check only Compare.
-                return CompareKind != eTimeCompareKind.InvalidPattern || Compare != eValueCompare.Invalid;
+                return CompareKind != eTimeCompareKind.Absolute || Compare != eValueCompare.Invalid;
             }
         }
 

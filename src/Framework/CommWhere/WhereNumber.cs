@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using TorsaRen.Extend;
-using TorsaRen.ObneVan.WinformUserControl.Memo;
 using TorsaRen.ObneVan.Extend;
 
 namespace TorsaRen.Framework.CommWhere

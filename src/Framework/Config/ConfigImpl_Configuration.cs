@@ -2,8 +2,6 @@ using System.Configuration;
 
 using TorsaRen;
 using TorsaRen.Extend;
-using TorsaRen.SqlExpress;
-using System.EnterpriseServices;
 
 namespace TorsaRen.Framework.Config
 {

@@ -4,6 +4,7 @@ using TorsaRen.ObneVan.Extend;
 using TorsaRen.DB;
 using System.Data.Common;
 using TorsaRen.Extend;
+using TorsaRen.Extend.Extend;
 
 namespace TorsaRen.Framework.Config
 {

@@ -2,7 +2,7 @@ using System;
 
 using TorsaRen;
 using TorsaRen.Extend;
-using TorsaRen.SqlExpress;
+using TorsaRen.Extend.Extend;
 
 namespace TorsaRen.Framework.Config
 {

@@ -103,7 +103,7 @@ namespace TorsaRen.Framework.GridBind
                         {
                             // An explicit alignment or format from the attribute is kept; only
                             // None or empty values are filled in.
-                            if (columnProperty.Alignment == eAlignment.None)
+                            if (columnProperty.Alignment == eAlignment.undefinition)
                             {
                                 columnProperty.Alignment = eAlignment.Right;
                             }
@@ -116,7 +116,7 @@ namespace TorsaRen.Framework.GridBind
                             || (property.PropertyType == typeof(Single))
                             || (property.PropertyType == typeof(Decimal)))
                         {
-                            if (columnProperty.Alignment == eAlignment.None)
+                            if (columnProperty.Alignment == eAlignment.undefinition)
                             {
                                 columnProperty.Alignment = eAlignment.Right;
                             }

@@ -8,9 +8,7 @@ using TorsaRen.DB;
 using TorsaRen.Extend;
 using TorsaRen.Extend.Collections;
 using TorsaRen.Extend.Extend;
-using TorsaRen.Extend.Forms;
 using TorsaRen.Framework.Config;
-using TorsaRen.EvteNia;
 
 namespace TorsaRen.Framework.GridBind
 {

@@ -1,6 +1,5 @@
 using System;
 using TorsaRen.Framework.Distributed;
-using TorsaRen.Framework.WebService;
 
 namespace TorsaRen.Framework.Log
 {

@@ -59,7 +59,7 @@ namespace TorsaRen.Framework.ORM
             ConnProvider.CloseConn(conn);
             // When the connection string does not reveal the kind, SQL Server is assumed, so SQL
             // Server-only syntax such as Top and @@IDENTITY is used.
-            if (DbKind == eDBKind.Unknown)
+            if (DbKind == eDBKind.Unknow)
             {
                 DbKind = eDBKind.MicrosoftSqlServer;
             }
@@ -115,7 +115,7 @@ namespace TorsaRen.Framework.ORM
             return localParameter;
         }
 
-        protected IDbCommand CreateCmdAndSetPara(IDbConnection conn, string sql, IList<DraroRia<string, object>> Paras)
+        protected IDbCommand CreateCmdAndSetPara(IDbConnection conn, string sql, IList<SGKeyValuePair<string, object>> Paras)
         {
             IDbCommand cmd = conn.CreateCommand();
             cmd.CommandText = sql;
@@ -129,7 +129,7 @@ namespace TorsaRen.Framework.ORM
             return cmd;
         }
 
-        public void ExecuteNonQuery(string sql, IList<DraroRia<string, object>> Paras)
+        public void ExecuteNonQuery(string sql, IList<SGKeyValuePair<string, object>> Paras)
         {
             IDbConnection conn = ConnProvider.OpenConn();
             IDbCommand cmd;
@@ -144,7 +144,7 @@ namespace TorsaRen.Framework.ORM
             }
         }
 
-        public object ExecuteScalar(string sql, IList<DraroRia<string, object>> Paras)
+        public object ExecuteScalar(string sql, IList<SGKeyValuePair<string, object>> Paras)
         {
             IDbConnection conn = ConnProvider.OpenConn();
             try
@@ -158,31 +158,31 @@ namespace TorsaRen.Framework.ORM
             }
         }
 
-        public void ExecuteNonQuery(string sql, params DraroRia<string, object>[] Paras)
+        public void ExecuteNonQuery(string sql, params SGKeyValuePair<string, object>[] Paras)
         {
             if (Paras == null)
             {
-                Paras = new DraroRia<string, object>[] { };
+                Paras = new SGKeyValuePair<string, object>[] { };
             }
-            ExecuteNonQuery(sql, new List<DraroRia<string, object>>(Paras));
+            ExecuteNonQuery(sql, new List<SGKeyValuePair<string, object>>(Paras));
         }
 
-        public IList<T> GetSqlResult(string sql, params DraroRia<string, object>[] Paras)
+        public IList<T> GetSqlResult(string sql, params SGKeyValuePair<string, object>[] Paras)
         {
             if (Paras == null)
             {
-                Paras = new DraroRia<string, object>[] { };
+                Paras = new SGKeyValuePair<string, object>[] { };
             }
-            return GetSqlResult(sql, new List<DraroRia<string, object>>(Paras));
+            return GetSqlResult(sql, new List<SGKeyValuePair<string, object>>(Paras));
         }
 
-        public object ExecuteScalar(string sql, params DraroRia<string, object>[] Paras)
+        public object ExecuteScalar(string sql, params SGKeyValuePair<string, object>[] Paras)
         {
             if (Paras == null)
             {
-                Paras = new DraroRia<string, object>[] { };
+                Paras = new SGKeyValuePair<string, object>[] { };
             }
-            return ExecuteScalar(sql, new List<DraroRia<string, object>>(Paras));
+            return ExecuteScalar(sql, new List<SGKeyValuePair<string, object>>(Paras));
         }
         #endregion
 
@@ -261,8 +261,8 @@ namespace TorsaRen.Framework.ORM
                 // exactly the same text, so whichever runs first fills it for the rest.
                 deleteSql = "delete from " + AttributeMng.EntityAttribute.TableName + " where " + keyName + " = @" + keyName;
             }
-            var para = new List<DraroRia<string, object>>();
-            para.Add(new DraroRia<string, object>("@" + keyName, Id));
+            var para = new List<SGKeyValuePair<string, object>>();
+            para.Add(new SGKeyValuePair<string, object>("@" + keyName, Id));
 
             ExecuteNonQuery(deleteSql, para);
         }
@@ -278,8 +278,8 @@ namespace TorsaRen.Framework.ORM
             {
                 deleteSql = "delete from " + AttributeMng.EntityAttribute.TableName + " where " + keyName + " = @" + keyName;
             }
-            var para = new List<DraroRia<string, object>>();
-            para.Add(new DraroRia<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
+            var para = new List<SGKeyValuePair<string, object>>();
+            para.Add(new SGKeyValuePair<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
 
             ExecuteNonQuery(deleteSql, para);
         }
@@ -295,13 +295,13 @@ namespace TorsaRen.Framework.ORM
             {
                 deleteSql = "delete from " + AttributeMng.EntityAttribute.TableName + " where " + keyName + " = @" + keyName;
             }
-            List<DraroRia<string, object>> para;
+            List<SGKeyValuePair<string, object>> para;
             // Each row is deleted with its own command and connection, so there is no transaction:
             // a failure part-way leaves earlier rows deleted.
             foreach (T value in values)
             {
-                para = new List<DraroRia<string, object>>();
-                para.Add(new DraroRia<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
+                para = new List<SGKeyValuePair<string, object>>();
+                para.Add(new SGKeyValuePair<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
                 ExecuteNonQuery(deleteSql, para);
             }
         }
@@ -334,7 +334,7 @@ namespace TorsaRen.Framework.ORM
                 updateSql = BuildUpdateSql();
             }
 
-            List<DraroRia<string, object>> paras = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> paras = new List<SGKeyValuePair<string, object>>();
             foreach (OrmInfo ormInfo in AttributeMng.PropertyOrmInfoList)
             {
                 if (ormInfo.ByDBWrite)
@@ -343,7 +343,7 @@ namespace TorsaRen.Framework.ORM
                 }
             }
             string keyName = AttributeMng.PKOrmInfo.OrmAttribute.FieldName;
-            paras.Add(new DraroRia<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
+            paras.Add(new SGKeyValuePair<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
             ExecuteNonQuery(updateSql, paras);
         }
 
@@ -354,7 +354,7 @@ namespace TorsaRen.Framework.ORM
                 throw new Exception(typeof(T).Name + "没有定义PK,不可以调用Update(T value)");
             }
             string fielsSql = "";
-            List<DraroRia<string, object>> paras = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> paras = new List<SGKeyValuePair<string, object>>();
             // An empty properties list produces "set  where", which the database rejects.
             foreach (string property in properties)
             {
@@ -376,11 +376,11 @@ namespace TorsaRen.Framework.ORM
             }
             string keyName = AttributeMng.PKOrmInfo.OrmAttribute.FieldName;
             fielsSql = "update " + AttributeMng.EntityAttribute.TableName + " set " + fielsSql + " where " + keyName + " = @" + keyName;
-            paras.Add(new DraroRia<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
+            paras.Add(new SGKeyValuePair<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
             ExecuteNonQuery(fielsSql, paras);
         }
 
-        private void AddPara(IList<DraroRia<string, object>> paras, object value, OrmInfo ormInfo)
+        private void AddPara(IList<SGKeyValuePair<string, object>> paras, object value, OrmInfo ormInfo)
         {
             object valueVal = ormInfo.PropertyInfo.GetValue(value, null);
             // This cast assumes a non-null DateTime, which holds because the property type is
@@ -395,7 +395,7 @@ namespace TorsaRen.Framework.ORM
             // columns.
             if (ormInfo.AllowNull && valueVal.IsDefault())
             {
-                paras.Add(new DraroRia<string, object>("@" + ormInfo.OrmAttribute.FieldName, DBNull.Value));
+                paras.Add(new SGKeyValuePair<string, object>("@" + ormInfo.OrmAttribute.FieldName, DBNull.Value));
             }
             else if (valueVal != null && ormInfo is ValueOrmInfo
                 && ormInfo.PropertyInfo.PropertyType == typeof(string)
@@ -409,16 +409,16 @@ namespace TorsaRen.Framework.ORM
                 {
                     valueStr = valueStr.Substring(0, Size);
                 }
-                paras.Add(new DraroRia<string, object>("@" + ormInfo.OrmAttribute.FieldName, valueStr));
+                paras.Add(new SGKeyValuePair<string, object>("@" + ormInfo.OrmAttribute.FieldName, valueStr));
             }
 
             else
             {
-                paras.Add(new DraroRia<string, object>("@" + ormInfo.OrmAttribute.FieldName, valueVal));
+                paras.Add(new SGKeyValuePair<string, object>("@" + ormInfo.OrmAttribute.FieldName, valueVal));
             }
         }
 
-        protected string BuildSqlFromWhereAtomList(string sql, IList<WhereAtom> wheres, IList<DraroRia<string, object>> paras)
+        protected string BuildSqlFromWhereAtomList(string sql, IList<WhereAtom> wheres, IList<SGKeyValuePair<string, object>> paras)
         {
             if (wheres == null || wheres.Count == 0)
             {
@@ -466,14 +466,14 @@ namespace TorsaRen.Framework.ORM
 
         }
 
-        protected string BuildWhereItem(WhereAtom where, string identity, IList<DraroRia<string, object>> paras)
+        protected string BuildWhereItem(WhereAtom where, string identity, IList<SGKeyValuePair<string, object>> paras)
         {
-            List<DraroRia<string, object>> parasInner = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> parasInner = new List<SGKeyValuePair<string, object>>();
             where = where.Clone();
             where.Bind = identity;
             string sql = new BuileWhere(DbKind, "@").BuildWhereItem(where, parasInner);
             // 转换一般对象到数据库对象
-            foreach (DraroRia<string, object> para in parasInner)
+            foreach (SGKeyValuePair<string, object> para in parasInner)
             {
                 // SQL Server compares bit columns with 1 and 0, so bool parameters are turned into
                 // integers there; other databases get the bool as it is.
@@ -482,16 +482,16 @@ namespace TorsaRen.Framework.ORM
                     switch (DbKind)
                     {
                         case eDBKind.MicrosoftSqlServer:
-                            paras.Add(new DraroRia<string, object>(para.Key, (bool)para.Value ? 1 : 0));
+                            paras.Add(new SGKeyValuePair<string, object>(para.Key, (bool)para.Value ? 1 : 0));
                             break;
                         default:
-                            paras.Add(new DraroRia<string, object>(para.Key, para.Value));
+                            paras.Add(new SGKeyValuePair<string, object>(para.Key, para.Value));
                             break;
                     }
                 }
                 else
                 {
-                    paras.Add(new DraroRia<string, object>(para.Key, para.Value));
+                    paras.Add(new SGKeyValuePair<string, object>(para.Key, para.Value));
                 }
             }
             return sql;
@@ -910,12 +910,12 @@ namespace TorsaRen.Framework.ORM
         #endregion
 
         #region loadEntity
-        protected object InsertAndReturnId_MS(string InsertSql, IList<DraroRia<string, object>> Params)
+        protected object InsertAndReturnId_MS(string InsertSql, IList<SGKeyValuePair<string, object>> Params)
         {
             var conn = ConnProvider.OpenConn();
             try
             {
-                IDbCommand localCommand = CreateCmdAndSetPara(conn, InsertSql, Params == null ? null : Params.ToArray<DraroRia<string, object>>());
+                IDbCommand localCommand = CreateCmdAndSetPara(conn, InsertSql, Params == null ? null : Params.ToArray<SGKeyValuePair<string, object>>());
                 localCommand.ExecuteNonQuery();
                 // The identity is read on the same command and connection right after the insert,
                 // so it reflects that insert; reading it on another connection would not.
@@ -968,7 +968,7 @@ namespace TorsaRen.Framework.ORM
             {
                 insertSql = BuildInsertSql();
             }
-            List<DraroRia<string, object>> paras = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> paras = new List<SGKeyValuePair<string, object>>();
             if (AttributeMng.PKOrmInfo != null)
             {
                 // A Guid key that the caller does not build gets a fresh Guid on every Add,
@@ -983,7 +983,7 @@ namespace TorsaRen.Framework.ORM
                     || AttributeMng.PKOrmInfo.PropertyInfo.PropertyType == typeof(Guid))
                 {// 插入时需要生成PK
                     string keyName = AttributeMng.PKOrmInfo.OrmAttribute.FieldName;
-                    paras.Add(new DraroRia<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
+                    paras.Add(new SGKeyValuePair<string, object>("@" + keyName, AttributeMng.PKOrmInfo.PropertyInfo.GetValue(value, null)));
                 }
             }
             foreach (var ormInfo in AttributeMng.PropertyOrmInfoList)
@@ -1106,7 +1106,7 @@ namespace TorsaRen.Framework.ORM
             return entity;
         }
 
-        protected T GetEntity(string Sql, params DraroRia<string, object>[] Paras)
+        protected T GetEntity(string Sql, params SGKeyValuePair<string, object>[] Paras)
         {
             IDbConnection conn = ConnProvider.OpenConn();
             try
@@ -1130,7 +1130,7 @@ namespace TorsaRen.Framework.ORM
         protected BufOrmInfo[] MapBuf_GetEntity_DataReader;
         protected BufOrmInfo[] MapBuf_GetCollect_DataReader;
 
-        public IList<T> GetSqlResult(string sql, IList<DraroRia<string, object>> Paras)
+        public IList<T> GetSqlResult(string sql, IList<SGKeyValuePair<string, object>> Paras)
         {
             IDbConnection conn = ConnProvider.OpenConn();
             try
@@ -1165,9 +1165,9 @@ namespace TorsaRen.Framework.ORM
             // in a parameter name.
             string sql = "Select " + GetQuerySql() + " and " + keyField + " = @" + para;
 
-            return this.GetEntity(sql, new DraroRia<string, object>[]
+            return this.GetEntity(sql, new SGKeyValuePair<string, object>[]
 			{
-				new DraroRia<string, object>("@" + para, id)
+				new SGKeyValuePair<string, object>("@" + para, id)
 			});
         }
 
@@ -1208,7 +1208,7 @@ namespace TorsaRen.Framework.ORM
             {
                 sql = "Select \r\n" + sql;
             }
-            List<DraroRia<string, object>> paras = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> paras = new List<SGKeyValuePair<string, object>>();
             sql = BuildSqlFromWhereAtomList(sql, where, paras);
             sql += BuileOrder(order);
             return GetSqlResult(sql, paras);
@@ -1299,7 +1299,7 @@ namespace TorsaRen.Framework.ORM
             {
                 sql = "Select \r\n" + sql;
             }
-            List<DraroRia<string, object>> paras = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> paras = new List<SGKeyValuePair<string, object>>();
             sql = BuildSqlFromWhereAtomList(sql, where, paras);
             sql += BuileOrder(order);
             return GetSqlResult(sql, paras);
@@ -1322,7 +1322,7 @@ namespace TorsaRen.Framework.ORM
             {
                 sql = "Select \r\n" + sql;
             }
-            List<DraroRia<string, object>> paras = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> paras = new List<SGKeyValuePair<string, object>>();
             sql = BuildSqlFromWhereAtomList(sql, where, paras);
             // With no properties or an empty key no fuzzy filter is added and the call works as a
             // plain Query.
@@ -1330,7 +1330,7 @@ namespace TorsaRen.Framework.ORM
             {
                 // All fuzzy items share one parameter, so the key is wrapped once: key "ab"
                 // becomes "%ab%". Any % or _ inside the key still acts as a LIKE wildcard.
-                paras.Add(new DraroRia<string, object>(cBlurryQueryKeypara, "%" + key + "%"));
+                paras.Add(new SGKeyValuePair<string, object>(cBlurryQueryKeypara, "%" + key + "%"));
                 sql = BuildBlurryQueryWhere(sql, properties);
             }
             sql += BuileOrder(order);
@@ -1425,7 +1425,7 @@ namespace TorsaRen.Framework.ORM
                 GetCountSql = "Select count(1) From \r\n" + from + "\r\nWhere 1 = 1";
             }
             string Sql = GetCountSql;
-            List<DraroRia<string, object>> madeDictPara = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> madeDictPara = new List<SGKeyValuePair<string, object>>();
             Sql = BuildSqlFromWhereAtomList(Sql, where, madeDictPara);
             IDbConnection conn = ConnProvider.OpenConn();
             try
@@ -1450,7 +1450,7 @@ namespace TorsaRen.Framework.ORM
                 DeleteSql = "Delete " + AttributeMng.TableAlias + " From \r\n" + from + "\r\nWhere 1 = 1";
             }
             string Sql = DeleteSql;
-            List<DraroRia<string, object>> madeDictPara = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> madeDictPara = new List<SGKeyValuePair<string, object>>();
             Sql = BuildSqlFromWhereAtomList(Sql, where, madeDictPara);
             ExecuteNonQuery(Sql, madeDictPara);
         }
@@ -1473,7 +1473,7 @@ namespace TorsaRen.Framework.ORM
             }
             string from = BuildFrom();
             string Sql = "Select \r\n" + filds + "\r\n\r\nFrom \r\n" + from + "\r\nWhere 1 = 1";
-            List<DraroRia<string, object>> madeDictPara = new List<DraroRia<string, object>>();
+            List<SGKeyValuePair<string, object>> madeDictPara = new List<SGKeyValuePair<string, object>>();
             // Only the SQL text is returned; the parameter values built for the conditions are
             // discarded, so the result still holds @ placeholders.
             return BuildSqlFromWhereAtomList(Sql, where, madeDictPara);

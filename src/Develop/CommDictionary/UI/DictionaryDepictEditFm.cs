@@ -24,16 +24,16 @@ namespace TorsaRen.Develop.CommDictionary.UI
         private void DictionaryDepictEditFm_Load(object sender, EventArgs e)
         {
             var moduleArray = ExIList.ToArray<string>(DictionaryMng.ModuleList);
-            NatureCb.Items.Add(DictionaryDepict.cDictNatureStr[(int)eDictNature.Device]);
-            NatureCb.Items.Add(DictionaryDepict.cDictNatureStr[(int)eDictNature.Developer]);
+            NatureCb.Items.Add(DictionaryDepict.cDictNatureStr[(int)eDictNature.Fixed]);
+            NatureCb.Items.Add(DictionaryDepict.cDictNatureStr[(int)eDictNature.System]);
             NatureCb.Items.Add(DictionaryDepict.cDictNatureStr[(int)eDictNature.User]);
             foreach (string item in moduleArray)
             {
                 ModuleCb.Items.Add(item);
             }
-            StructureCb.Items.Add(DictionaryDepict.cDictStructureStr[(int)eDictStructure.Vector]);
-            StructureCb.Items.Add(DictionaryDepict.cDictStructureStr[(int)eDictStructure.Array]);
-            StructureCb.Items.Add(DictionaryDepict.cDictStructureStr[(int)eDictStructure.Matrix]);
+            StructureCb.Items.Add(DictionaryDepict.cDictStructureStr[(int)eDictStructure.Small]);
+            StructureCb.Items.Add(DictionaryDepict.cDictStructureStr[(int)eDictStructure.Abundance]);
+            StructureCb.Items.Add(DictionaryDepict.cDictStructureStr[(int)eDictStructure.Tree]);
             if (DictionaryMng.IsDeveloper)
             {
                 this.Text = this.Text + "--开发人员";
@@ -109,7 +109,7 @@ namespace TorsaRen.Develop.CommDictionary.UI
         private void SetControlEnabled()
         {
             // Device categories are always buffered, so the box is forced on and locked.
-            if (NatureCb.SelectedIndex == (int)eDictNature.Device - 1)
+            if (NatureCb.SelectedIndex == (int)eDictNature.Fixed - 1)
             {
                 AllowBufferCb.Checked = true;
                 AllowBufferCb.Enabled = false;
@@ -132,7 +132,7 @@ namespace TorsaRen.Develop.CommDictionary.UI
             DictionaryDepict value = GetValue();
             // OK stays disabled until nature, structure, kind and description are set, plus a
             // module for User categories.
-            OkBtn.Enabled = value.Nature != eDictNature.Unknow && value.Structure != eDictStructure.Unknow &&
+            OkBtn.Enabled = value.Nature != eDictNature.Invalid && value.Structure != eDictStructure.Invalid &&
                 !string.IsNullOrEmpty(value.Kind) &&
                 !string.IsNullOrEmpty(value.KindDescription) &&
                 (value.Nature != eDictNature.User || !string.IsNullOrEmpty(value.Module));

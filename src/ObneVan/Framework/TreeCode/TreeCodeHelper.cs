@@ -30,14 +30,14 @@ namespace TorsaRen.ObneVan.Framework.TreeCode
         /// Checks the length, the allowed characters, that the parent exists and that the code is
         /// unique. The order matters: GetParentCode needs the length check to have passed first.
         /// </summary>
-        public DraroRia<bool, string> TestNewCode(string newCode)
+        public SGKeyValuePair<bool, string> TestNewCode(string newCode)
         {
             if (string.IsNullOrEmpty(newCode) || (newCode.Length % this.CodeStep != 0) || newCode.Length > CodeStep * MaxDeep)
             {
-                return new DraroRia<bool, string>(false, "Code必须不为空，且长度为" + CodeStep + "的整数倍, 长度不长于" + (CodeStep * MaxDeep));
+                return new SGKeyValuePair<bool, string>(false, "Code必须不为空，且长度为" + CodeStep + "的整数倍, 长度不长于" + (CodeStep * MaxDeep));
             }
             if (!TorsaRen.Extend.ExTreeCode.TestCodeChar(newCode))
-                return new DraroRia<bool, string>(false, "Code必须为: a--z, A--Z, 0--9");
+                return new SGKeyValuePair<bool, string>(false, "Code必须为: a--z, A--Z, 0--9");
             // 支持Code从中间插入
             string parentCode = GetParentCode(newCode);
             // A top-level code has an empty parent, which needs no lookup.
@@ -46,16 +46,16 @@ namespace TorsaRen.ObneVan.Framework.TreeCode
                 T parent = GetEntityByCode(parentCode);
                 if (parent == null)
                 {
-                    return new DraroRia<bool, string>(false, "父节点不存在");
+                    return new SGKeyValuePair<bool, string>(false, "父节点不存在");
                 }
             }
             // 检测唯一
             T sameCodeNode = GetEntityByCode(newCode);
             if (sameCodeNode != null)
             {
-                return new DraroRia<bool, string>(false, "newCode已被使用");
+                return new SGKeyValuePair<bool, string>(false, "newCode已被使用");
             }
-            return new DraroRia<bool, string>(true);
+            return new SGKeyValuePair<bool, string>(true);
         }
 
         protected abstract T GetEntityByCode(string code);
@@ -64,18 +64,18 @@ namespace TorsaRen.ObneVan.Framework.TreeCode
         /// An unknown oldCode is treated as a program error and throws rather than failing
         /// validation.
         /// </summary>
-        public DraroRia<bool, string> TestReplaceCode(string oldCode, string newCode)
+        public SGKeyValuePair<bool, string> TestReplaceCode(string oldCode, string newCode)
         {
             if (oldCode == newCode)
             {
-                return new DraroRia<bool, string>(true);
+                return new SGKeyValuePair<bool, string>(true);
             }
             T entity = GetEntityByCode(oldCode);
             if (entity == null)
             {
                 throw new System.Exception("程序错误！不存在的oldCode: " + oldCode.ToStr());
             }
-            DraroRia<bool, string> result = TestNewCode(newCode);
+            SGKeyValuePair<bool, string> result = TestNewCode(newCode);
             if (!result.Key)
             {
                 return result;
@@ -83,7 +83,7 @@ namespace TorsaRen.ObneVan.Framework.TreeCode
             // A code that starts with oldCode lies inside the branch being moved.
             if (newCode.StartsWith(oldCode))
             {
-                return new DraroRia<bool, string>(false, "不可以把一个分支移动到其子节点下!");
+                return new SGKeyValuePair<bool, string>(false, "不可以把一个分支移动到其子节点下!");
             }
             if (newCode.Length > entity.Code.Length)
             {
@@ -97,10 +97,10 @@ namespace TorsaRen.ObneVan.Framework.TreeCode
                 // which is allowed.
                 if (maxCodeLength != 0 && maxCodeLength - entity.Code.Length + newCode.Length > MaxDeep * CodeStep)
                 {
-                    return new DraroRia<bool, string>(false, "编码深度超越限制!");
+                    return new SGKeyValuePair<bool, string>(false, "编码深度超越限制!");
                 }
             }
-            return new DraroRia<bool, string>(true);
+            return new SGKeyValuePair<bool, string>(true);
         }
 
         /// <returns>0标记没有子节点</returns>
