@@ -57,7 +57,7 @@ namespace TorsaRen.Framework.CommWhere
         public WhereAtomNull(string bind, bool value)
         {
             this.Bind = bind;
-            // true maps to Equal and false to UnEqual, so a condition built this way is always
+            // true maps to True and false to False, so a condition built this way is always
             // enabled.
             Compare = (value ? eBooleanCompare.True : eBooleanCompare.False);
         }

@@ -600,7 +600,7 @@ namespace TorsaRen.Framework.ORM
             {
                 // The joined entity gets its own manager, but its alias is drawn from this root's
                 // counter, so aliases stay unique across the whole tree.
-                parent.JoinAttributeMng = new OrmAttributeMng(parent.JoinFKAttribute.JoinEntity);
+                parent.JoinAttributeMng = new OrmAttributeMng(parent.JoinFKAttribute.JoinEntity, null, TableNameAutoPrefix, FieldNameAutoPrefix);
                 parent.JoinAttributeMng.TableAlias = GetNewTableAlias();
             }
             foreach (var part in parent.Sons)
