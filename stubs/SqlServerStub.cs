@@ -181,7 +181,7 @@ namespace TorsaRen.Stubs
             Match m = Regex.Match(sql, @"FROM\s+sysobjects\b.*\bsysindexes\b.*\.name\s*=\s*'([^']*)'", Opt);
             if (m.Success)
             {
-                return "SELECT 1 FROM sqlite_master WHERE type = 'index' AND name = '" + m.Groups[1].Value + "'";
+                return "SELECT 1 FROM sqlite_master WHERE type = 'index' AND name = tbl_name || '." + m.Groups[1].Value + "'";
             }
             m = Regex.Match(sql, @"^\s*Select\s+Top\s+(\d+)\s", Opt);
             if (m.Success)
@@ -195,6 +195,8 @@ namespace TorsaRen.Stubs
                 return "DELETE FROM " + m.Groups[2].Value + " WHERE rowid IN (SELECT " + m.Groups[1].Value + ".rowid FROM "
                     + sql.Substring(m.Groups[2].Index, m.Groups[4].Index - m.Groups[2].Index) + m.Groups[4].Value + ")";
             }
+            // SQL Server names an index within its table, SQLite within the database: "TABLE.NAME".
+            sql = Regex.Replace(sql, @"^(\s*CREATE\s+(?:NONCLUSTERED\s+)?INDEX\s+)\[?(\w+)\]?(\s+ON\s+)\[?(\w+)\]?", "$1[$4.$2]$3[$4]", Opt);
             sql = Regex.Replace(sql, @"^(\s*delete)\s+(?!from\b)(\[?\w+\]?\s+where\b)", "$1 from $2", Opt);
             // An identity key becomes SQLite's own row id, which the database fills.
             string identity = @"(\[?\w+\]?)\s+\[?(?:bigint|int)\]?\s+IDENTITY\s*\(\s*1\s*,\s*1\s*\)\s*NOT\s+NULL";

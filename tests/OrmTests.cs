@@ -223,7 +223,7 @@ namespace TorsaRen.Tests
             depts.TryCreateField("Name");
             Assert.Equal("部门", depts.ExecuteScalar("select value from sys_extended_properties where table_name = @t and column_name is null",
                 new SGKeyValuePair<string, object>("@t", "TDept")));
-            Assert.Equal(1L, depts.ExecuteScalar("select count(1) from sqlite_master where type = 'index' and name = 'IX_TDept_FName'"));
+            Assert.Equal(1L, depts.ExecuteScalar("select count(1) from sqlite_master where type = 'index' and name = 'TDept.IX_TDept_FName'"));
             depts.DeleteTable();
             Assert.False(depts.TestTableExist());
             Assert.False(depts.TryDeleteTable());
