@@ -10,7 +10,7 @@ namespace TorsaRen.Framework.CommWhere
     /// 编目比较
     /// </summary>
     [DefaultEvent("EvtSelectClick")]
-    public class WhereCode_Tree : WhereControlBase, IWhereControl
+    public class WhereCode_Tree : WhereControlBase, IWhereControl, IEnterKeyDown
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.TextBox CodeTb;

@@ -42,16 +42,46 @@ namespace TorsaRen.Framework.CommWhere
         {
             get
             {
-                return null;
+                // A box that holds no whole number reads as 0.
+                WhereAtomInt atom = new WhereAtomInt();
+                atom.Compare = cbCompare.SelectedItem == null ? eValueCompare.Invalid : ((SGKeyValuePair<eValueCompare, string>)cbCompare.SelectedItem).Key;
+                atom.CompareValueLow = textBox1.Text.TryToInt64(0);
+                atom.CompareValueTop = textBox2.Text.TryToInt64(0);
+                atom.IncludeLow = cbLow.Checked;
+                atom.IncludeTop = cbTop.Checked;
+                atom.Bind = BindProperty;
+                return atom;
             }
             set
             {
+                WhereAtomInt atom = value as WhereAtomInt;
+                if (atom == null)
+                {
+                    cbCompare.SelectedIndex = -1;
+                    return;
+                }
+                foreach (SGKeyValuePair<eValueCompare, string> item in cbCompare.Items)
+                {
+                    if (item.Key == atom.Compare)
+                    {
+                        cbCompare.SelectedItem = item;
+                        break;
+                    }
+                }
+                textBox1.Text = atom.CompareValueLow.ToString();
+                textBox2.Text = atom.CompareValueTop.ToString();
+                cbLow.Checked = atom.IncludeLow;
+                cbTop.Checked = atom.IncludeTop;
+                BindProperty = atom.Bind;
             }
         }
 
         private void cbCompare_SelectedIndexChanged(object sender, EventArgs e)
         {
-            return;
+            // The low box serves every mode but Invalid; the top box only the range (介于).
+            eValueCompare compare = cbCompare.SelectedItem == null ? eValueCompare.Invalid : ((SGKeyValuePair<eValueCompare, string>)cbCompare.SelectedItem).Key;
+            textBox1.Enabled = cbLow.Enabled = compare != eValueCompare.Invalid;
+            textBox2.Enabled = cbTop.Enabled = compare == eValueCompare.Contains;
         }
 
         /// <summary>
