@@ -19,9 +19,8 @@ namespace TorsaRen.CtlExtend.SelectForm
         /// <param name="title">说明</param>
         public static string SelectSingleString(string title, string ClmTitle, IList<string> values, IConfig config, string oldValue)
         {
-            // This list is used only to find the entry matching oldValue, while the dialog gets a
-            // separate list built from values. That entry is therefore a different object from
-            // every row the dialog shows.
+            // The dialog shows this same list, so the entry matching oldValue is one of its rows
+            // and the dialog opens on it.
             CStringList @list = new CStringList(values);
             CString str = null;
             foreach (CString str2 in @list)
@@ -33,7 +32,7 @@ namespace TorsaRen.CtlExtend.SelectForm
                 }
             }
             // There is one column bound to CString.Value with ClmTitle as its header.
-            SelectSingleFm<CString> fm = new SelectSingleFm<CString>(title, new CStringList(values), config, str, new ColumnProperty[] { new ColumnProperty { PropertyName = "Value", Title = ClmTitle } });
+            SelectSingleFm<CString> fm = new SelectSingleFm<CString>(title, @list, config, str, new ColumnProperty[] { new ColumnProperty { PropertyName = "Value", Title = ClmTitle } });
             if (fm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 // The inner Value unwraps the chosen CString back to a string.

@@ -34,8 +34,9 @@ namespace TorsaRen.CtlExtend.SelectForm {
         private void SelectSingleFm_Load(object sender, EventArgs e) {
             GridBind = new ExGridViewBind<T>(Grid, ColumnProperties);
             GridBind.Binding(values);
-            // Preselects the previous choice, so the dialog opens on the caller's current value.
-            GridBind.Current = oldValue;
+            // Moves to the previous choice, so the dialog opens on the caller's current value; with
+            // none, or one not in the list, the first row stays current.
+            GridBind.PositionTo(oldValue);
             // Size and position are remembered only when a config is supplied, and they are stored
             // under the fixed key "SelectSingleFm", which all instances share.
             if (config != null) {

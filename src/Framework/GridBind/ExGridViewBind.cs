@@ -344,6 +344,9 @@ namespace TorsaRen.Framework.GridBind
             }
 
             grid.DataSource = this.BindingList;
+            // A new data source can make the grid generate its columns again, as in
+            // gmClear_Click, so the column properties are applied again.
+            InitColumns();
 
             if (columnCfgMng != null)
             {

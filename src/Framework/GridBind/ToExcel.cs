@@ -15,7 +15,7 @@ namespace TorsaRen.Framework.GridBind
                 SB.Append("<tr>");
                 for (int j = 0; j < data.GetLength(1); j++)
                 {
-                    SB.Append("<td style=\"mso-number-format:'\\@'\">").Append(System.Net.WebUtility.HtmlEncode(data[i, j] ?? "")).Append("</td>");
+                    SB.Append("<td style=\"mso-number-format:'\\@'\">").Append((data[i, j] ?? "").Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;")).Append("</td>");
                 }
                 SB.Append("</tr>");
             }
