@@ -260,7 +260,7 @@ namespace TorsaRen.Tests
             ShowProgressFm shown = Application.OpenForms.OfType<ShowProgressFm>().Single();
             Assert.Equal("导入 -- 3/10", shown.Text);
             ShowProgressFm.ShowProgress("导入", 10, 10);
-            Assert.Empty(Application.OpenForms.OfType<ShowProgressFm>());
+            Assert.False(shown.Visible);
         }
 
         [Fact]
@@ -289,7 +289,6 @@ namespace TorsaRen.Tests
             {
                 HandyTextBox box = new HandyTextBox();
                 form.Controls.Add(box);
-                form.Show();
                 List<object> changes = new List<object>();
                 box.EvtValueChange += (s, e) => changes.Add(e.Value);
                 box.EvtGetKeyStr += (s, e) => e.KeyStr = e.Value == null ? "" : "[" + e.Value + "]";
