@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using TorsaRen.Framework.GridBind;
 using TorsaRen.Framework.Config;
@@ -148,6 +149,7 @@ namespace TorsaRen.Develop.CommDictionary.UI
             this.toolStripButton1.Name = "toolStripButton1";
             this.toolStripButton1.Size = new System.Drawing.Size(33, 22);
             this.toolStripButton1.Text = "停用";
+            this.toolStripButton1.Click += new System.EventHandler(this.toolStripButton1_Click);
             // 
             // toolStripButton2
             // 
@@ -157,6 +159,7 @@ namespace TorsaRen.Develop.CommDictionary.UI
             this.toolStripButton2.Name = "toolStripButton2";
             this.toolStripButton2.Size = new System.Drawing.Size(33, 22);
             this.toolStripButton2.Text = "启用";
+            this.toolStripButton2.Click += new System.EventHandler(this.toolStripButton2_Click);
             // 
             // DeleteTs
             // 
@@ -214,7 +217,7 @@ namespace TorsaRen.Develop.CommDictionary.UI
 
             // Bind exists only after Load, so the toolbar handlers rely on the form having loaded.
             Bind = new ExGridViewBind<DictionaryNode>(grid, Config, new ColumnPropertyMng<DictionaryNode>().GetColumnProperties());
-            Bind.Binding(NodeMng.GetCollect());
+            Bind.Binding(NodeMng.GetCollect().OrderBy(node => node.Order).ToList());
 
             SetControlEnabled();
         }
@@ -257,15 +260,68 @@ namespace TorsaRen.Develop.CommDictionary.UI
 
         private void SetControlEnabled()
         {
+            bool one = Bind != null && Bind.IsOnlyOneSelect;
+            EditTs.Enabled = one;
+            DeleteTs.Enabled = one;
+            UpTs.Enabled = one && !Bind.IsTop;
+            DownTs.Enabled = one && !Bind.IsEnd;
+            toolStripButton1.Enabled = one && Bind.Current.IsActive;
+            toolStripButton2.Enabled = one && !Bind.Current.IsActive;
         }
 
 
         private void UpTs_Click(object sender, EventArgs e)
         {
+            MoveCurrent(-1);
         }
 
         private void DownTs_Click(object sender, EventArgs e)
         {
+            MoveCurrent(1);
+        }
+
+        /// <summary>
+        /// Swaps the current node's Order with its neighbour's and the two rows with each other;
+        /// when both Orders are equal, the rows' positions become their Orders.
+        /// </summary>
+        private void MoveCurrent(int step)
+        {
+            int position = Bind.Position;
+            DictionaryNode node = Bind.Current;
+            DictionaryNode other = Bind.DataSource[position + step];
+            int order = node.Order;
+            node.Order = other.Order;
+            other.Order = order;
+            if (node.Order == other.Order)
+            {
+                node.Order = position + step;
+                other.Order = position;
+            }
+            Bind.DataSource[position] = NodeMng.Update(other);
+            Bind.DataSource[position + step] = NodeMng.Update(node);
+            Bind.Refresh();
+            Bind.Position = position + step;
+            SetControlEnabled();
+        }
+
+        // 停用
+        private void toolStripButton1_Click(object sender, EventArgs e)
+        {
+            SetActive(false);
+        }
+
+        // 启用
+        private void toolStripButton2_Click(object sender, EventArgs e)
+        {
+            SetActive(true);
+        }
+
+        private void SetActive(bool isActive)
+        {
+            DictionaryNode node = Bind.Current.Clone();
+            node.IsActive = isActive;
+            Bind.Current = NodeMng.Update(node);
+            SetControlEnabled();
         }
         
     }
