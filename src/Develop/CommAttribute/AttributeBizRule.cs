@@ -10,7 +10,7 @@ namespace TorsaRen.Develop.CommAttribute
     /// <summary>
     /// 业务规则，调查表子表的增删改查
     /// </summary>
-    public class AttributeBizRule
+    public class AttributeBizRule : ICommAttributeBizFacade
     {
         protected AttributeDAC DAC;
 
@@ -80,6 +80,16 @@ namespace TorsaRen.Develop.CommAttribute
             }
             
             return value;
+        }
+
+        void ICommAttributeBizFacade.DeleteAttribute(AttributeDepict attributeDepict)
+        {
+            DeleteAttribute(attributeDepict.Id);
+        }
+
+        IList<AttributeDepict> ICommAttributeBizFacade.AddAttributeDepict(AttributeDepict attributeDepict)
+        {
+            return new List<AttributeDepict> { AddAttributeDepict(attributeDepict) };
         }
 
         public void DeleteAttribute(long id)

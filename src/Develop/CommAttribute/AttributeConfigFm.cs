@@ -89,6 +89,7 @@ namespace TorsaRen.Develop.CommAttribute
         private void AddTs_Click(object sender, EventArgs e)
         {
             AttributeItemConfigFm Fm = new AttributeItemConfigFm();
+            Fm.Config = this.Config;
             if (Fm.ShowDialog() == DialogResult.OK)
             {
                 this.Bind.Add(this.BizFacade.AddAttributeDepict(Fm.Value));
@@ -99,6 +100,7 @@ namespace TorsaRen.Develop.CommAttribute
         private void EditTs_Click(object sender, EventArgs e)
         {
             AttributeItemConfigFm Fm = new AttributeItemConfigFm();
+            Fm.Config = this.Config;
             Fm.Value = this.Bind.Current;
             if (Fm.ShowDialog() == DialogResult.OK)
             {

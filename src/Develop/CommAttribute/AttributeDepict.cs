@@ -39,7 +39,7 @@ namespace TorsaRen.Develop.CommAttribute
     {
         [OrmPK(FieldName = "Id")]
         public long Id { get; set; }
-        [OrmValue(FieldName = "FAttribId", Title = "调查项目")]
+        [OrmValue(FieldName = "FAttribId")]
         public long AttribId { get; set; }
         [OrmValue(FieldName = "FName", Title = "名称", Size = 50)]
         public string Name { get; set; }
