@@ -24,11 +24,11 @@ namespace TorsaRen.Develop
         }
 
         /// <summary>
-        /// The owner argument is not stored here, so AssertCaller returns early unless SetOwner has
-        /// been called.
+        /// The owner is kept through SetOwner, so only DEBUG builds check the callers.
         /// </summary>
         protected BeHeld(object owner)
         {
+            SetOwner(owner);
         }
 
         /// <returns>被其他对象(非本对象)调用</returns>
@@ -104,6 +104,8 @@ namespace TorsaRen.Develop
                 ExUI.showInfo("能力有限，目前没想到什么招限制它属于某对象");
                 return;
             }
+            // A caller outside the owner is refused.
+            throw new Exception(string.Format(msg, owner));
         }
     }
 }

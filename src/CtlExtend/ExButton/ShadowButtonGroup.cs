@@ -273,8 +273,8 @@ namespace TorsaRen.CtlExtend.ExButton
 			distance_ItemItem = 6;
 
 			InitializeComponent();
-			// groutButton is created after InitializeComponent, so a Resize raised earlier would
-			// call Locate while it is still null.
+			// groutButton is created after InitializeComponent; a Resize raised earlier (the
+			// form's auto-scaling can raise one) is skipped until it exists.
 			groutButton = new ShadowButton();
 			groutButton.ForeColor = SystemColors.ControlText;
 			groutButton.Left = 10;
@@ -329,7 +329,10 @@ namespace TorsaRen.CtlExtend.ExButton
 		#region 内部操作
 		void EscaladeButtonGroup_Resize(object sender, EventArgs e)
 		{
-			Locate();
+			if (groutButton != null)
+			{
+				Locate();
+			}
 		}
 
 		void EscaladeButtonGroup_ForeColorChanged(object sender, EventArgs e)

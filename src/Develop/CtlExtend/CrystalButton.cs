@@ -108,6 +108,35 @@ namespace TorsaRen.Develop.CtlExtend
         /// r is the arc's width and height, so 20 gives 10 px corners. The rectangle should be at
         /// least r on each side.
         /// </summary>
+        // The mouse decides the look OnPaint draws: hover while over the button, pressed while down.
+        protected override void OnMouseEnter(System.EventArgs e)
+        {
+            mouseAction = ExButton.MouseActionType.Hover;
+            base.OnMouseEnter(e);
+            Invalidate();
+        }
+
+        protected override void OnMouseLeave(System.EventArgs e)
+        {
+            mouseAction = ExButton.MouseActionType.None;
+            base.OnMouseLeave(e);
+            Invalidate();
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            mouseAction = ExButton.MouseActionType.Click;
+            base.OnMouseDown(e);
+            Invalidate();
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            mouseAction = ExButton.MouseActionType.Hover;
+            base.OnMouseUp(e);
+            Invalidate();
+        }
+
         private GraphicsPath GetGraphicsPath(Rectangle rc, int r)
         {
             int x = rc.X;
