@@ -137,14 +137,23 @@ namespace TorsaRen.Tests
         }
 
         [Fact]
-        public void ExcelFileHoldsTheGridRows()
+        public void ExportMenuWritesTheGridToTheChosenFile()
         {
             string file = Path.Combine(Path.GetTempPath(), "torsaren-" + Guid.NewGuid().ToString("N") + ".xls");
-            ToExcel.ArrayToExcel(new string[,] { { "名称", "价格" }, { "梨<甲>", null } }, file);
+            using (GridForm form = new GridForm())
+            {
+                form.Show();
+                new ExGridViewBind<Fruit>(form.Grid).Binding(Fruits());
+                ToolStripItem export = form.Grid.ContextMenuStrip.Items.Cast<ToolStripItem>().First(m => m.Text == "导出数据到Excel");
+                Ui.Answer(() => Ui.AnswerMessageBox(export.PerformClick, DialogResult.OK), f => f.GetType().FullName.Contains("CommonDialog"), f =>
+                {
+                    Ui.Find<ComboBox>(f, c => c.Text == "").Text = file;
+                    Ui.Find<Button>(f, b => b.Text == "Save").PerformClick();
+                });
+            }
             string text = File.ReadAllText(file);
-            Assert.Contains("<td style=\"mso-number-format:'\\@'\">名称</td>", text);
-            Assert.Contains("梨&lt;甲&gt;", text);
-            Assert.Equal(2, text.Split(new[] { "<tr>" }, StringSplitOptions.None).Length - 1);
+            Assert.Contains("<td style=\"mso-number-format:'\\@'\">苹果</td>", text);
+            Assert.Equal(4, text.Split(new[] { "<tr>" }, StringSplitOptions.None).Length - 1);
         }
 
         [Fact]
