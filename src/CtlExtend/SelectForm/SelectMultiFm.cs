@@ -9,15 +9,13 @@ namespace TorsaRen.CtlExtend.SelectForm {
     public class SelectMultiFm<T> : SelectBaseFm where T : class {
         private MultiSelectList<T> list;
         private IConfig config;
-        private ExGridViewBind<CheckSelectEty<T>> GridBind;
 
         public SelectMultiFm(string title, IList<T> values, IConfig config, IList<T> oldValues) {
             this.Text = title;
             this.ClientSize = new System.Drawing.Size(573, 397);
             this.config = config;
             list = new MultiSelectList<T>(values, oldValues);
-            GridBind = new ExGridViewBind<CheckSelectEty<T>>(Grid, list.GetColumnPropertis());
-            GridBind.Binding(list);
+            new ExGridViewBind<CheckSelectEty<T>>(Grid, list.GetColumnPropertis()).Binding(list);
             Load += SelectMultiFm_Load;
         }
 
