@@ -287,8 +287,8 @@ namespace TorsaRen.Develop.CommDictionary.UI
         private void MoveCurrent(int step)
         {
             int position = Bind.Position;
-            DictionaryNode node = Bind.Current;
-            DictionaryNode other = Bind.DataSource[position + step];
+            DictionaryNode node = Bind.Current.Clone();
+            DictionaryNode other = Bind.DataSource[position + step].Clone();
             int order = node.Order;
             node.Order = other.Order;
             other.Order = order;
