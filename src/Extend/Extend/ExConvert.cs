@@ -13,12 +13,6 @@ namespace TorsaRen.Extend.Extend
             return Int16.TryParse(value, out result) ? result : defaultValue;
         }
 
-        public static Int32 TryToInt32(string value, Int32 defaultValue)
-        {
-            Int32 result;
-            return Int32.TryParse(value, out result) ? result : defaultValue;
-        }
-
         /// <summary>
         /// A null or DBNull value, or one that is no whole number in Int32's range, gives defaultValue.
         /// </summary>
