@@ -82,6 +82,12 @@ namespace TorsaRen.Tests
                 Assert.Equal(3, group.Controls.OfType<ShadowButton>().Count());
                 group.Items.Clear();
                 Assert.Single(group.Controls.OfType<ShadowButton>());
+                group.Items.Add(new List<string> { "新增", "打开" });
+                ((System.Collections.IList)group.Items).Insert(0, "插入");
+                group.SetItemEnabled("插入", false);
+                buttons = group.Controls.OfType<ShadowButton>().Where(b => b.Text != "操作").OrderBy(b => b.Top).ToList();
+                Assert.Equal(new[] { "插入", "新增", "打开" }, buttons.Select(b => b.Text));
+                Assert.Equal(new[] { false, true, true }, buttons.Select(b => b.Enabled));
             }
         }
 

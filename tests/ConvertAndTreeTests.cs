@@ -114,6 +114,7 @@ namespace TorsaRen.Tests
             Assert.Equal("0103", TreeCodeBuilder<Region>.GetNewCode("01", children, 2));
             Assert.Equal("0201", TreeCodeBuilder<Region>.GetNewCode("02", new List<Region>(), 2));
             Assert.Throws<Exception>(() => TreeCodeBuilder<Region>.GetNewCode("02", children, 2));
+            Assert.Null(TreeCodeBuilder<Region>.GetNewCode("01", new[] { "0198", "0199" }.Select(c => new Region { Code = c }).ToList(), 2));
         }
 
         [Fact]

@@ -22,8 +22,8 @@ namespace TorsaRen.Tests
     public class LocalOrder { public long Id { get; set; } public List<LocalItem> Items { get; set; } }
     public class RemoteOrder { public long Id { get; set; } public RemoteItem[] Items { get; set; } }
 
-    public class LocalSide { public class Parcel { public int Weight { get; set; } public string Note { get; set; } } }
-    public class RemoteSide { public class Parcel { public long Weight { get; set; } public string Note { get; set; } public bool Extra { get; set; } } }
+    public class LocalSide { public enum Kind { Small, Large } public class Parcel { public int Weight { get; set; } public string Note { get; set; } public Kind Kind { get; set; } } }
+    public class RemoteSide { public enum Kind { Small, Large } public class Parcel { public long Weight { get; set; } public string Note { get; set; } public bool Extra { get; set; } public Kind Kind { get; set; } } }
 
     public class Counter
     {
@@ -62,13 +62,15 @@ namespace TorsaRen.Tests
             Assert.Equal(2, convert.ToIList<LocalItem, RemoteItem>(items)[1].Count);
             Assert.Equal(1, convert.ToList<LocalItem, RemoteItem>(items)[0].Count);
             Assert.Null(convert.Convert<LocalItem, RemoteItem>(null));
+            Assert.Equal(RemoteSide.Kind.Large, convert.Convert<LocalSide.Parcel, RemoteSide.Parcel>(new LocalSide.Parcel { Kind = LocalSide.Kind.Large }).Kind);
         }
 
         [Fact]
         public void XmlConversionBetweenAgreeingClasses()
         {
-            RemoteSide.Parcel parcel = ExWS.WSConver<LocalSide.Parcel, RemoteSide.Parcel>(new LocalSide.Parcel { Weight = 5, Note = "五" });
+            RemoteSide.Parcel parcel = ExWS.WSConver<LocalSide.Parcel, RemoteSide.Parcel>(new LocalSide.Parcel { Weight = 5, Note = "五", Kind = LocalSide.Kind.Large });
             Assert.Equal(5, parcel.Weight);
+            Assert.Equal(RemoteSide.Kind.Large, parcel.Kind);
             Assert.Equal("五", parcel.Note);
             Assert.Throws<InvalidOperationException>(() => ExWS.WSConver<LRTestS1, LRTestS2>(new LRTestS1()));
             Assert.Null(ExWS.WSConver<LRTestS1, LRTestS2>(null));
@@ -174,9 +176,7 @@ namespace TorsaRen.Tests
         [Fact]
         public void Md5OfText()
         {
-            // The digest's bytes are written last byte first, as ExConvertHex writes numbers.
-            Assert.Equal("727FE1287D3F96D6B04FD23C98500190", ExSafe.GetMD5("abc").ToUpper());
-            Assert.Equal(ExSafe.GetMD5("?"), ExSafe.GetMD5("中"));
+            Assert.Equal("900150983CD24FB0D6963F7D28E17F72", ExSafe.GetMD5("abc"));
         }
     }
 

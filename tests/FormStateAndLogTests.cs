@@ -86,26 +86,39 @@ namespace TorsaRen.Tests
             }
         }
 
+        /// <summary>
+        /// Runs as a started WinForms program has it: the working folder is the exe's folder, and
+        /// the base folder is the same with a trailing separator.
+        /// </summary>
         [Fact]
         public void AppConfigStoreInWinFormsProcess()
         {
             string dir = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            string exeDir = Path.GetDirectoryName(typeof(FormStateTests).Assembly.Location);
+            Environment.CurrentDirectory = exeDir;
+            AppDomain program = AppDomain.CreateDomain("program", null, new AppDomainSetup {
+                ApplicationBase = exeDir + Path.DirectorySeparatorChar, ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile });
             try
             {
-                ConfigImpl_Configuration cfg = new ConfigImpl_Configuration(true);
-                Assert.True(cfg.WriteString("TorsaRenTest", "名称", "值一"));
-                Assert.True(cfg.WriteString("TorsaRenTest", "Other", "值二"));
-                ConfigImpl_Configuration again = new ConfigImpl_Configuration(true);
-                Assert.Equal("值一", again.ReadString("TorsaRenTest", "名称"));
-                Assert.Equal("值二", again.ReadString("TorsaRenTest", "Other"));
-                Assert.Null(again.ReadString("TorsaRenTest", "没有"));
-                Assert.Null(again.ReadString("没有段", "名称"));
+                program.DoCallBack(UseAppConfigStore);
             }
             finally
             {
+                AppDomain.Unload(program);
                 Environment.CurrentDirectory = dir;
             }
+        }
+
+        private static void UseAppConfigStore()
+        {
+            ConfigImpl_Configuration cfg = new ConfigImpl_Configuration(true);
+            Assert.True(cfg.WriteString("TorsaRenTest", "名称", "值一"));
+            Assert.True(cfg.WriteString("TorsaRenTest", "Other", "值二"));
+            ConfigImpl_Configuration again = new ConfigImpl_Configuration(true);
+            Assert.Equal("值一", again.ReadString("TorsaRenTest", "名称"));
+            Assert.Equal("值二", again.ReadString("TorsaRenTest", "Other"));
+            Assert.Null(again.ReadString("TorsaRenTest", "没有"));
+            Assert.Null(again.ReadString("没有段", "名称"));
         }
 
         [Fact]
@@ -153,6 +166,7 @@ namespace TorsaRen.Tests
             log.WriteError("关后");
             log.End();
             Assert.Contains("后还试图向其写以下内容", File.ReadAllText(file));
+            Assert.Contains("警告一", File.ReadAllText(file));
         }
 
         private static string ReadShared(string file)
@@ -190,6 +204,8 @@ namespace TorsaRen.Tests
             })).ToArray();
             foreach (Thread t in threads) t.Start();
             foreach (Thread t in threads) t.Join();
+            log.IgnoreInfo = true;
+            log.WriteInfo("线程略过");
             log.End();
             Assert.Equal(100, File.ReadAllLines(file).Count(l => l.Contains("线程")));
             Assert.Equal(100, log.Count[LogLevel.Info]);

@@ -35,6 +35,8 @@ namespace TorsaRen.Tests
         public DateTime Joined { get; set; }
         [OrmValue]
         public decimal Salary { get; set; }
+        [OrmValue(AllowNull = true)]
+        public decimal Rate { get; set; }
         [OrmValue]
         public string Code { get; set; }
         [OrmJoinFK(JoinEntity = typeof(Dept), AllowNull = true)]
@@ -82,7 +84,7 @@ namespace TorsaRen.Tests
             deptB = b.Id;
             OrmPlanar<Staff> staff = new OrmPlanar<Staff>(provider);
             staff.TryCreateTable();
-            staff.Add(new Staff { Name = "张三", Age = 30, Active = true, Joined = new DateTime(2020, 1, 5), Salary = 1200.5m, Code = "0101", DeptId = a.Id });
+            staff.Add(new Staff { Name = "张三", Age = 30, Active = true, Joined = new DateTime(2020, 1, 5), Salary = 1200.5m, Rate = 0.25m, Code = "0101", DeptId = a.Id });
             staff.Add(new Staff { Name = "李四", Age = 40, Active = false, Joined = new DateTime(2021, 6, 1), Salary = 800m, Code = "0102", DeptId = b.Id });
             staff.Add(new Staff { Name = "王五", Age = 25, Active = true, Joined = new DateTime(2022, 3, 9), Salary = 950m, Code = "02", DeptId = a.Id });
             return staff;
@@ -102,6 +104,7 @@ namespace TorsaRen.Tests
             Assert.True(first.Active);
             Assert.Equal(new DateTime(2020, 1, 5), first.Joined);
             Assert.Equal(1200.5m, first.Salary);
+            Assert.Equal(0.25m, first.Rate);
             Assert.Equal("研发", first.DeptName);
 
             first.Name = "张三丰";

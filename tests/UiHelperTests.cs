@@ -45,7 +45,7 @@ namespace TorsaRen.Tests
             Assert.Equal(new[] { "note.txt", "top.log" }, files.Select(f => f.Name).OrderBy(n => n));
             Assert.Equal("note", ExIO.GetNameFromFileName(file));
             Assert.Equal(".txt", ExIO.GetExtFromFileName(file));
-            Assert.Equal("a\\", ExIO.GetFormatDir("a"));
+            Assert.Equal("a" + Path.DirectorySeparatorChar, ExIO.GetFormatDir("a"));
             Assert.False(ExIO.FileExist(Path.Combine(dir, "none")));
             Assert.EndsWith(".cfg", ExApp.GetAssistFileName("conf", "cfg"));
             Assert.Contains("\\conf\\", ExApp.GetAssistFileName("conf", ".cfg"));

@@ -62,10 +62,10 @@ namespace TorsaRen.Extend
         }
         public static string GetFormatDir(string directoryName)
         {
-            // Throws on an empty string. A trailing backslash is added only when missing: "C:\a"
-            // becomes "C:\a\".
-            if (directoryName[directoryName.Length - 1] == '\\') return directoryName;
-            else return directoryName + "\\";
+            // Throws on an empty string. The platform's separator is added only when missing:
+            // "C:\a" becomes "C:\a\" on Windows, "/a" becomes "/a/" elsewhere.
+            if (directoryName[directoryName.Length - 1] == Path.DirectorySeparatorChar) return directoryName;
+            else return directoryName + Path.DirectorySeparatorChar;
         }
         public static string GetNameFromFileName(string aFileName)
         {

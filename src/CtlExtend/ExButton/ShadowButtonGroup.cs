@@ -181,10 +181,6 @@ namespace TorsaRen.CtlExtend.ExButton
 			Buttons.Clear();
 			Locate();
 		}
-		/// <summary>
-		/// The new button is appended whatever the index, so Insert at a middle position leaves
-		/// Buttons out of step with Items.
-		/// </summary>
 		public void ItemInsert(int index, object value)
 		{
 			ShadowButton btn = new ShadowButton();
@@ -193,7 +189,7 @@ namespace TorsaRen.CtlExtend.ExButton
 			btn.Click += new EventHandler(Button_Click);
 			btn.ForeColor = this.ForeColor;
 			btn.ShadowColor = Color.DeepSkyBlue;
-			Buttons.Add(btn);
+			Buttons.Insert(index, btn);
 			Locate();
 		}
 		/// <summary>

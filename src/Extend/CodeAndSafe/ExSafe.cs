@@ -22,7 +22,7 @@ namespace TorsaRen.Extend.CodeAndSafe
             // ASCIIEncoding turns non-ASCII characters into '?', so different non-ASCII inputs can
             // hash the same.
             var buff = mD5.ComputeHash(asciiEncoding.GetBytes(value));
-            return ExConvertHex.ByteArrToHexStr(buff);
+            return BitConverter.ToString(buff).Replace("-", "");
         }
 
         public static bool CheckDomainUser(string uid, string pwd, string domainAddress)

@@ -35,13 +35,17 @@ namespace TorsaRen.Extend.Extend
         }
 
         /// <summary>
-        /// Numbers, enums, chars and booleans convert as Convert.ToUInt64 does; null, negative
-        /// and other values give defaultValue.
+        /// Whole numbers, enums, chars and booleans convert as Convert.ToUInt64 does; null,
+        /// negative, fractional and other values give defaultValue.
         /// </summary>
         public static UInt64 TryToUInt64(object value, UInt64 defaultValue)
         {
             try
             {
+                if ((value is float || value is double || value is decimal) && Convert.ToDecimal(value) % 1 != 0)
+                {
+                    return defaultValue;
+                }
                 return value == null ? defaultValue : Convert.ToUInt64(value);
             }
             catch (Exception)

@@ -42,7 +42,7 @@ namespace TorsaRen.Framework.Config
                 Value = "";
             }
             // Values longer than 4000 characters are refused because ReadValue reads through a
-            // 4000-character buffer and could not return them whole.
+            // buffer of 4000 characters and the terminator and could not return them whole.
             if (Value.Length > 4000)
             {
                 return false;
@@ -57,9 +57,9 @@ namespace TorsaRen.Framework.Config
         public string ReadValue(string Section, string Key)
         {
             // Missing keys come back as an empty string, the default passed to the API.
-            StringBuilder temp = new StringBuilder(4000);
+            StringBuilder temp = new StringBuilder(4001);
             GetPrivateProfileString(Section, Key, "", temp,
-             4000, FileName);
+             4001, FileName);
             return temp.ToString();
         }
     }

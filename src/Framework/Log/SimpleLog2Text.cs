@@ -73,7 +73,8 @@ namespace TorsaRen.Framework.Log {
       if (!ExIO.makeReadyDir(LogFileName)) {
         return false;
       }
-      txt = new StreamWriter(LogFileName,Append);
+      // A write after End adds to the closed log instead of truncating it.
+      txt = new StreamWriter(LogFileName,Append || BeginTime == DateTime.MaxValue);
       txt.WriteLine(BeginEndStr);
       txt.WriteLine("Begin: " + BeginTime.ToString());
       // MaxValue is set by End, so a write after closing reopens the file with this note in front.

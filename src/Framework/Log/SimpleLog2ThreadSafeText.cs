@@ -80,6 +80,10 @@ namespace TorsaRen.Framework.Log
 
         public void WriteInfo(string message)
         {
+            if (IgnoreInfo)
+            {
+                return;
+            }
             lock (LockObj)
             {
                 Log.WriteInfo(message);

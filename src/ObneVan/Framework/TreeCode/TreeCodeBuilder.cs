@@ -191,7 +191,7 @@ namespace TorsaRen.ObneVan.Framework.TreeCode
                 // Tries the successor of each existing code in order, keeping the first one that
                 // has the right length and is unused; this fills gaps before running past the end.
                 string newcode = ExTreeCode.GetNextStringCode(code);
-                if (newcode.Length == pos + CodeStep && !codes.ContainsKey(newcode))
+                if (newcode.Length == pos + CodeStep && newcode.StartsWith(parentCode) && !codes.ContainsKey(newcode))
                 {
                     return newcode;
                 }
