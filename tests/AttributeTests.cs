@@ -52,7 +52,8 @@ namespace TorsaRen.Tests
         public void AttributesAreListedAddedEditedAndDeleted()
         {
             AttributeBizRule rule = NewRule();
-            rule.AddAttributeDepict(Depict("性别", false, false, "男", "女"));
+            AttributeDepict sex = rule.AddAttributeDepict(Depict("性别", false, false, "男", "女"));
+            rule.SetValue(1, new List<AttributeValue> { new AttributeValue { AttributeId = sex.Id, ItemId = sex.Items[0].Id } });
             IConfig config = new ConfigImpl_XML(Path.Combine(Path.GetTempPath(), "torsaren-" + Guid.NewGuid().ToString("N") + ".xml"), false);
             using (AttributeConfigFm form = new AttributeConfigFm { BizFacade = rule, Config = config })
             {
@@ -70,6 +71,8 @@ namespace TorsaRen.Tests
                 Ui.AnswerMessageBox(Ui.Field<ToolStripButton>(form, "DeleteTs").PerformClick, DialogResult.OK);
                 Assert.Equal(new[] { "性别" }, rule.GetAllBabyAttribute().Select(d => d.Name));
                 Assert.Equal(1, bind.Count);
+                EditAttribute(Ui.Field<ToolStripButton>(form, "EditTs"), "性别(男女)");
+                Assert.False(Ui.Field<ToolStripButton>(form, "DeleteTs").Enabled);
             }
         }
 

@@ -160,15 +160,16 @@ namespace TorsaRen.Tests
                 bind.Position = 0;
                 Ui.Field<ToolStripButton>(form, "DeleteTs").PerformClick();
                 Assert.Equal(new[] { "B", "G" }, nodes.GetCollect().Select(n => n.Key).OrderBy(k => k));
+                EditNode(form, add, "Y", "黄");
             }
             using (FlatDictionaryFm again = new FlatDictionaryFm { NodeMng = nodes })
             {
                 again.Show();
                 IGridViewBind<DictionaryNode> bind = Ui.Field<IGridViewBind<DictionaryNode>>(again, "Bind");
-                Assert.Equal(new[] { "B", "G" }, bind.DataSource.Select(n => n.Key));
+                Assert.Equal(new[] { "B", "G", "Y" }, bind.DataSource.Select(n => n.Key));
                 bind.Position = 1;
                 Ui.Field<ToolStripButton>(again, "UpTs").PerformClick();
-                Assert.Equal(new[] { "G", "B" }, bind.DataSource.Select(n => n.Key));
+                Assert.Equal(new[] { "G", "B", "Y" }, bind.DataSource.Select(n => n.Key));
             }
             Assert.Single(mng.GetNodeMng(other).GetCollect());
         }

@@ -121,6 +121,7 @@ namespace TorsaRen.Tests
                 {
                     f.Value.First(c => c.DataPropertyName == "Price").Visible = true;
                     DataGridView grid = Ui.Find<DataGridView>(f, g => true);
+                    Assert.Equal(new[] { "是否显示", "表格的列名" }, grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText));
                     grid.CurrentCell = grid.Rows[1].Cells[0];
                     Ui.Find<Button>(f, b => b.Text == "上移").PerformClick();
                     Ui.Find<NumericUpDown>(f, n => true).Value = 1;
@@ -194,12 +195,23 @@ namespace TorsaRen.Tests
 
     public class DialogTests
     {
+        /// <summary>
+        /// Presses 确定 after checking that it stands left of 取消 and both inside the dialog.
+        /// </summary>
+        private static void PressOkInsideFrame(Form f)
+        {
+            Button ok = (Button)f.AcceptButton;
+            Button cancel = (Button)f.CancelButton;
+            Assert.True(ok.Right < cancel.Left && cancel.Right <= cancel.Parent.ClientSize.Width, ok.Bounds + " " + cancel.Bounds);
+            ok.PerformClick();
+        }
+
         [Fact]
         public void SelectSingleOpensOnThePreviousChoice()
         {
             List<Fruit> fruits = new List<Fruit> { new Fruit { Name = "梨" }, new Fruit { Name = "桃" }, new Fruit { Name = "杏" } };
             Fruit chosen = null;
-            Ui.Answer<SelectBaseFm>(() => chosen = SelectForm.SelectSingle("选择", fruits, null, fruits[1]), f => ((Button)f.AcceptButton).PerformClick());
+            Ui.Answer<SelectBaseFm>(() => chosen = SelectForm.SelectSingle("选择", fruits, null, fruits[1]), PressOkInsideFrame);
             Assert.Same(fruits[1], chosen);
 
             Ui.Answer<SelectBaseFm>(() => chosen = SelectForm.SelectSingle("选择", fruits, null, new Fruit { Name = "外来" }), f => ((Button)f.AcceptButton).PerformClick());
@@ -236,7 +248,8 @@ namespace TorsaRen.Tests
                 DataGridView grid = Ui.Find<DataGridView>(f, g => true);
                 ((CheckSelectEty<Fruit>)grid.Rows[2].DataBoundItem).IsChecked = true;
                 Assert.Equal("杏", grid.Rows[2].Cells["Name"].Value);
-                ((Button)f.AcceptButton).PerformClick();
+                Assert.Equal(new[] { "选择", "名称" }, grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText));
+                PressOkInsideFrame(f);
             });
             Assert.Equal(new[] { "梨", "杏" }, chosen.Select(c => c.Name));
             Ui.Answer<SelectBaseFm>(() => chosen = SelectForm.SelectMulti(fruits), f => ((Button)f.CancelButton).PerformClick());

@@ -7,13 +7,15 @@ namespace TorsaRen.Tests
 {
     /// <summary>
     /// Answers the dialogs a user would answer: while action runs, the first visible form that
-    /// match accepts is handed to answer from the modal loop's idle time.
+    /// match accepts is handed to answer from the modal loop's idle time. A failed check in answer
+    /// closes that form and fails the test once action returns.
     /// </summary>
     public static class Ui
     {
         public static void Answer(Action action, Func<Form, bool> match, Action<Form> answer)
         {
             bool answered = false;
+            Exception failed = null;
             EventHandler idle = (s, e) =>
             {
                 if (answered) return;
@@ -22,7 +24,15 @@ namespace TorsaRen.Tests
                     if (f.Visible && match(f))
                     {
                         answered = true;
-                        answer(f);
+                        try
+                        {
+                            answer(f);
+                        }
+                        catch (Exception error)
+                        {
+                            failed = error;
+                            f.Close();
+                        }
                         return;
                     }
                 }
@@ -36,6 +46,7 @@ namespace TorsaRen.Tests
             {
                 Application.Idle -= idle;
             }
+            if (failed != null) throw failed;
             Assert.True(answered, "no dialog was shown");
         }
 

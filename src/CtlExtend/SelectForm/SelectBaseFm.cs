@@ -11,6 +11,9 @@ namespace TorsaRen.CtlExtend.SelectForm {
         protected Button btCancel;
 
         public SelectBaseFm() {
+            // The dialogs' size is set before the bottom panel docks, so the buttons' locations
+            // (and those the designer sets) are kept within it.
+            ClientSize = new System.Drawing.Size(573, 397);
             Grid = new DataGridView();
             Grid.Dock = DockStyle.Fill;
             Grid.AllowUserToAddRows = false;

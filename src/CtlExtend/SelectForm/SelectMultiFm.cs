@@ -12,14 +12,16 @@ namespace TorsaRen.CtlExtend.SelectForm {
 
         public SelectMultiFm(string title, IList<T> values, IConfig config, IList<T> oldValues) {
             this.Text = title;
-            this.ClientSize = new System.Drawing.Size(573, 397);
             this.config = config;
             list = new MultiSelectList<T>(values, oldValues);
-            new ExGridViewBind<CheckSelectEty<T>>(Grid, list.GetColumnPropertis()).Binding(list);
             Load += SelectMultiFm_Load;
         }
 
+        /// <summary>
+        /// Binds once the window exists, since the grid's columns are made again then.
+        /// </summary>
         private void SelectMultiFm_Load(object sender, System.EventArgs e) {
+            new ExGridViewBind<CheckSelectEty<T>>(Grid, list.GetColumnPropertis()).Binding(list);
             if (config != null) {
                 new FormRem(this, config, "SelectMultiFm");
             }

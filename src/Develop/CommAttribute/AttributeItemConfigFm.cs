@@ -118,8 +118,12 @@ namespace TorsaRen.Develop.CommAttribute
             value.IsCheckBox = IsCheckBoxCb.Checked;
             value.AllowAppend = AllowAppendCb.Checked;
             // Keeping the Id makes an edit update the existing record; a new item keeps the
-            // default Id.
-            if (Value != null) value.Id = Value.Id;
+            // default Id. IsUsed is carried over, so a used attribute stays undeletable.
+            if (Value != null)
+            {
+                value.Id = Value.Id;
+                value.IsUsed = Value.IsUsed;
+            }
             value.Items = Items;
             return value;
         }

@@ -54,6 +54,14 @@ namespace TorsaRen.Framework.GridBind
             CancelButton = cancelBtn;
             StartPosition = FormStartPosition.CenterParent;
             bind = new ExGridViewBind<ColumnCfg>(grid);
+            Load += ColumnCustomFm_Load;
+        }
+
+        /// <summary>
+        /// Binds once the window exists, since the grid's columns are made again then.
+        /// </summary>
+        private void ColumnCustomFm_Load(object sender, EventArgs e)
+        {
             bind.Binding(columns);
         }
 

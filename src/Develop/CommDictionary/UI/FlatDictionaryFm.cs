@@ -230,6 +230,8 @@ namespace TorsaRen.Develop.CommDictionary.UI
             frm.NodeMng = NodeMng;
             // Cancel leaves both the store and the grid untouched.
             if (frm.ShowDialog() != DialogResult.OK) return;
+            // A new node's Order puts it after the others, whatever Orders Up and Down gave them.
+            frm.Value.Order = Bind.DataSource.Select(node => node.Order + 1).DefaultIfEmpty(0).Max();
             // The grid gets the node returned by NodeMng.Add, not the edited value.
             Bind.Add(NodeMng.Add(frm.Value));
         }
