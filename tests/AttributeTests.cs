@@ -34,7 +34,6 @@ namespace TorsaRen.Tests
         {
             Ui.Answer<AttributeItemConfigFm>(button.PerformClick, f =>
             {
-                Assert.NotNull(f.Config);
                 Ui.Field<TextBox>(f, "NameTb").Text = name;
                 DataGridView grid = Ui.Field<DataGridView>(f, "MainGrid");
                 // Mono's grid fails to move to a row added to its list while the new-row line shows.

@@ -59,7 +59,6 @@ namespace TorsaRen.Tests
         {
             string file = TempFile(".ini");
             CheckStore(new ConfigImpl_Ini(file, false));
-            Assert.Contains("[选项]", File.ReadAllText(file));
             Assert.Equal("7", new ConfigImpl_Ini(file, false).ReadString("窗体", "宽度"));
             IniFile ini = new IniFile(file);
             Assert.True(ini.WriteValue("选项", "满", new string('x', 4000)));

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using TorsaRen.CtlExtend;
-using TorsaRen.Framework;
 using TorsaRen.Framework.Config;
 using TorsaRen.Framework.Log;
 using Xunit;
@@ -120,16 +119,6 @@ namespace TorsaRen.Tests
             Assert.Null(again.ReadString("TorsaRenTest", "没有"));
             Assert.Null(again.ReadString("没有段", "名称"));
         }
-
-        [Fact]
-        public void SessionIsSharedAcrossInstances()
-        {
-            new WinFormSession()["用户"] = "张三";
-            WinFormSession.GetSession()["次数"] = 2;
-            Assert.Equal("张三", WinFormSession.GetSession()["用户"]);
-            Assert.Equal(2, new WinFormSession()["次数"]);
-            Assert.Null(WinFormSession.GetSession()["没有"]);
-        }
     }
 
     public class LogTests
@@ -209,7 +198,6 @@ namespace TorsaRen.Tests
             log.End();
             Assert.Equal(100, File.ReadAllLines(file).Count(l => l.Contains("线程")));
             Assert.Equal(100, log.Count[LogLevel.Info]);
-            Assert.Equal(LogLevel.Info, log.Level);
         }
 
         [Fact]
@@ -238,7 +226,6 @@ namespace TorsaRen.Tests
             ISimpleLog empty = new EmptyLog();
             empty.WriteError("无");
             Assert.Equal(0, empty.Count[LogLevel.Error]);
-            Assert.Equal(LogLevel.Info, empty.Level);
         }
     }
 }

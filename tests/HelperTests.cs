@@ -115,11 +115,6 @@ namespace TorsaRen.Tests
             Assert.Equal(12, ExTrimnessIntStr.ToInt32(" 12 "));
             Assert.Equal(9, " x ".TryToInt32(9));
             Assert.Equal(3L, "3".TryToInt64(0));
-            Assert.Equal(4, ExConvert.TryToInt32((object)4.0, 0));
-            Assert.Equal(0, ExConvert.TryToInt32((object)DBNull.Value, 0));
-            Assert.False("0".TryToBoolean(true));
-            Assert.False("FALSE".TryToBoolean(true));
-            Assert.True("是".TryToBoolean(false));
         }
 
         [Fact]

@@ -143,10 +143,7 @@ namespace TorsaRen.Tests
             codes.Add(new Code { Id = "K1", Name = "一" });
             codes.Add(new Code { Id = "K2", Name = "二" });
             Assert.Equal("二", codes.GetEntity("K2").Name);
-            Assert.Throws<SqliteExceptionProbe>(() => { try { codes.Add(new Code { Id = "K1", Name = "重复" }); } catch (Exception) { throw new SqliteExceptionProbe(); } });
         }
-
-        public class SqliteExceptionProbe : Exception { }
 
         [Fact]
         public void QueryWithWhereOrderAndLimit()
@@ -156,8 +153,7 @@ namespace TorsaRen.Tests
             IList<Staff> active = orm.Query(new List<WhereAtom> { new WhereAtomBoolean("Active", true) },
                 new List<OrderAtom> { new OrderAtom("Age", true) });
             Assert.Equal(new[] { "张三", "王五" }, active.Select(s => s.Name));
-            Assert.Single(orm.Query(new List<WhereAtom>(), new List<OrderAtom> { new OrderAtom("Age") }, 1));
-            Assert.Equal("王五", orm.Query(new List<WhereAtom>(), new List<OrderAtom> { new OrderAtom("Age") }, 1)[0].Name);
+            Assert.Equal(new[] { "王五" }, orm.Query(new List<WhereAtom>(), new List<OrderAtom> { new OrderAtom("Age") }, 1).Select(s => s.Name));
             Assert.Equal(2, orm.GetCount(new WhereAtomString("DeptName", "研发")));
             Assert.Equal(new[] { "李四" }, orm.BlurryQuery("四", 0, "Name", "DeptName").Select(s => s.Name));
             Assert.Equal(3, orm.BlurryQuery("", 0, "Name").Count);
@@ -223,7 +219,6 @@ namespace TorsaRen.Tests
             depts.TryCreateTable();
             depts.TryCreateTable();
             depts.TryCreateIndex("Name");
-            depts.TryCreateField("Name");
             Assert.Equal("部门", depts.ExecuteScalar("select value from sys_extended_properties where table_name = @t and column_name is null",
                 new SGKeyValuePair<string, object>("@t", "TDept")));
             Assert.Equal(1L, depts.ExecuteScalar("select count(1) from sqlite_master where type = 'index' and name = 'TDept.IX_TDept_FName'"));

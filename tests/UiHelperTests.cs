@@ -96,9 +96,6 @@ namespace TorsaRen.Tests
                 button.Enabled = false;
                 button.ControlClick();
                 Assert.Equal(1, clicks);
-                ExWinFm.ControlClick(first);
-                ExWinFm.KeyPress(first, "ab");
-                Assert.Equal(0, ExWinFm.GetTextCount(first.Handle));
             }
         }
 

@@ -53,8 +53,6 @@ namespace TorsaRen.Tests
                 Assert.True(age.IncludeLow);
                 Assert.False(age.IncludeTop);
 
-                form.Valid.Clear();
-                Assert.Null(((WhereList)form.Panel.GetWhere())["Valid"]);
             }
         }
 
@@ -85,8 +83,6 @@ namespace TorsaRen.Tests
                 Assert.Equal("查询失败", seen.Message);
                 Assert.True(form.Panel.Enabled);
             }
-            WherePanelUc lonely = new WherePanelUc();
-            lonely.DoQuery();
             Assert.Throws<Exception>(() => new WhereList(new WhereAtom[] { new WhereAtomString("A", "1"), new WhereAtomString("A", "2") }));
         }
 

@@ -78,12 +78,12 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
                             char *retVal, int size, const char *file)
 {
     IniLines ini;
-    const char *value = def ? def : "";
+    const char *value = def;
     char *copy = NULL;
     int start, end, line, n;
     if (size <= 0) return 0;
     load(file, &ini);
-    start = section && key ? find_section(&ini, section) : -1;
+    start = find_section(&ini, section);
     line = start >= 0 ? find_key(&ini, start, key, &end) : -1;
     if (line >= 0) {
         copy = strdup(strchr(ini.lines[line], '=') + 1);
@@ -103,37 +103,24 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
     return n;
 }
 
-/* val NULL deletes the key, key NULL the whole section. */
 long long WritePrivateProfileString(const char *section, const char *key, const char *val, const char *file)
 {
     IniLines ini;
     FILE *f;
-    int i, start, end, line, skip_from = -1, skip_to = -1;
-    char *added = NULL;
-    if (!section) return 0;
+    int i, start, end = 0, line;
+    char *added = malloc(strlen(key) + strlen(val) + 2);
+    sprintf(added, "%s=%s", key, val);
     load(file, &ini);
     start = find_section(&ini, section);
-    line = start >= 0 && key ? find_key(&ini, start, key, &end) : -1;
-    if (start >= 0 && !key) {
-        find_key(&ini, start, "", &end);
-        skip_from = start;
-        skip_to = end;
-    } else if (line >= 0 && !val) {
-        skip_from = skip_to = line;
-        skip_to++;
-    } else if (key && val) {
-        added = malloc(strlen(key) + strlen(val) + 2);
-        sprintf(added, "%s=%s", key, val);
-    }
+    line = start >= 0 ? find_key(&ini, start, key, &end) : -1;
     f = fopen(file, "w");
     if (!f) { free(added); release(&ini); return 0; }
     for (i = 0; i < ini.count; i++) {
-        if (i >= skip_from && i < skip_to) continue;
-        if (added && i == line) { fprintf(f, "%s\n", added); continue; }
+        if (i == line) { fprintf(f, "%s\n", added); continue; }
         fprintf(f, "%s\n", ini.lines[i]);
-        if (added && line < 0 && start >= 0 && i == end - 1) fprintf(f, "%s\n", added);
+        if (line < 0 && start >= 0 && i == end - 1) fprintf(f, "%s\n", added);
     }
-    if (added && start < 0) fprintf(f, "[%s]\n%s\n", section, added);
+    if (start < 0) fprintf(f, "[%s]\n%s\n", section, added);
     fclose(f);
     free(added);
     release(&ini);

@@ -1,7 +1,7 @@
 /* Stand-in for the window-system calls of Windows' user32 that ExWinFm imports. The window system
  * is the host, which is not rebuilt here: these only let the library's code run under Mono. Posted
- * and sent messages are dropped, no window is ever found and nothing flashes. Built by the test
- * project as libuser32.so beside the test binaries. */
+ * and sent messages are dropped and nothing flashes. Built by the test project as libuser32.so
+ * beside the test binaries. */
 #include <stdint.h>
 
 intptr_t PostMessage(intptr_t hWnd, uint32_t msg, intptr_t wParam, intptr_t lParam)
@@ -13,12 +13,6 @@ intptr_t PostMessage(intptr_t hWnd, uint32_t msg, intptr_t wParam, intptr_t lPar
 intptr_t SendMessage(intptr_t hWnd, uint32_t msg, intptr_t wParam, intptr_t lParam)
 {
     (void)hWnd; (void)msg; (void)wParam; (void)lParam;
-    return 0;
-}
-
-int FindWindow(const void *lpClassName, const void *lpWindowName)
-{
-    (void)lpClassName; (void)lpWindowName;
     return 0;
 }
 

@@ -104,10 +104,6 @@ namespace TorsaRen.Develop.CtlExtend
         }
 
 
-        /// <summary>
-        /// r is the arc's width and height, so 20 gives 10 px corners. The rectangle should be at
-        /// least r on each side.
-        /// </summary>
         // The mouse decides the look OnPaint draws: hover while over the button, pressed while down.
         protected override void OnMouseEnter(System.EventArgs e)
         {
@@ -137,6 +133,10 @@ namespace TorsaRen.Develop.CtlExtend
             Invalidate();
         }
 
+        /// <summary>
+        /// r is the arc's width and height, so 20 gives 10 px corners. The rectangle should be at
+        /// least r on each side.
+        /// </summary>
         private GraphicsPath GetGraphicsPath(Rectangle rc, int r)
         {
             int x = rc.X;

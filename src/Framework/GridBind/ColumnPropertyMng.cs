@@ -102,7 +102,7 @@ namespace TorsaRen.Framework.GridBind
                             || (property.PropertyType == typeof(UInt64)))
                         {
                             // An explicit alignment or format from the attribute is kept; only
-                            // None or empty values are filled in.
+                            // undefinition or empty values are filled in.
                             if (columnProperty.Alignment == eAlignment.undefinition)
                             {
                                 columnProperty.Alignment = eAlignment.Right;

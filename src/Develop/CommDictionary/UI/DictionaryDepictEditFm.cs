@@ -41,7 +41,7 @@ namespace TorsaRen.Develop.CommDictionary.UI
             else
             {
                 // Combo indexes are the enum value minus one, so index 0 is the first real member
-                // and Unknow is never listed; non-developers are locked to User.
+                // and Invalid is never listed; non-developers are locked to User.
                 NatureCb.SelectedIndex = (int)eDictNature.User - 1;
                 NatureCb.Enabled = false;
             }
@@ -94,7 +94,7 @@ namespace TorsaRen.Develop.CommDictionary.UI
         {
             DictionaryDepict result = new DictionaryDepict();
             // With nothing selected the index is -1, giving enum value 0, which OkBtn treats as
-            // Unknow.
+            // Invalid.
             result.Nature = (eDictNature)(NatureCb.SelectedIndex + 1);
             if (result.Nature == eDictNature.User)
             {
@@ -108,7 +108,7 @@ namespace TorsaRen.Develop.CommDictionary.UI
         }
         private void SetControlEnabled()
         {
-            // Device categories are always buffered, so the box is forced on and locked.
+            // Fixed categories are always buffered, so the box is forced on and locked.
             if (NatureCb.SelectedIndex == (int)eDictNature.Fixed - 1)
             {
                 AllowBufferCb.Checked = true;
