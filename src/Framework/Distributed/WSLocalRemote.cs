@@ -9,8 +9,8 @@ namespace TorsaRen.Framework.Distributed
     /// Converts between a local class and its web-service (remote) twin by copying public
     /// properties by name. A member whose type differs on the two sides is converted the same way:
     /// classes property by property, arrays and lists item by item (null items stay null), enums
-    /// by value, and other values with Convert.ChangeType. Add registers the pairs that Convert(object) needs to
-    /// know the target type; the generic calls name it.
+    /// by value, and other values with Convert.ChangeType. Add registers the pairs that
+    /// Convert(object) needs to know the target type; the generic calls name it.
     /// </summary>
     public class WSLocalRemote : IWSLocalRemote
     {
