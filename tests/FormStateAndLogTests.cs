@@ -83,6 +83,10 @@ namespace TorsaRen.Tests
                 ControlRem.LoadComboBoxSelectedIndex(cfg, second.Combo, 0);
                 Assert.Equal(-1, second.Combo.SelectedIndex);
             }
+            // A key past 50 characters ends in the MD5 of its tail, the same in every run.
+            Panel outer = new Panel { Name = "OuterPanelWithAVeryLongNames" };
+            outer.Controls.Add(new ComboBox { Name = "ComboBoxWithALongName" });
+            Assert.Equal("ComboBoxWithALongName_OuterPanel3809328EAEE854C9", ControlRem.GetControlHashCode(outer.Controls[0]));
         }
 
         /// <summary>

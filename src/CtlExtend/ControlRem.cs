@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using TorsaRen.Extend;
+using TorsaRen.Extend.CodeAndSafe;
 using TorsaRen.Framework.Config;
 
 namespace TorsaRen.CtlExtend
@@ -21,11 +22,11 @@ namespace TorsaRen.CtlExtend
                 Identify = Identify + ctl.Name + "_";
                 ctl = ctl.Parent;
             }
-            // Past 50 characters, the first 32 are kept and the rest is replaced by its string
-            // hash code.
+            // Past 50 characters, the first 32 are kept and the rest is replaced by the first 16
+            // hex digits of its MD5, so the key is the same in every run.
             if (Identify.Length > 50)
             {
-                Identify = Identify.Substring(0, 32) + Identify.Substring(32).GetHashCode();
+                Identify = Identify.Substring(0, 32) + ExSafe.GetMD5(Identify.Substring(32)).Substring(0, 16);
             }
             return Identify;
         }

@@ -62,6 +62,7 @@ namespace TorsaRen.CtlExtend
             Fm.dataGridView1.DataSource = new CStringList(list);
             Fm.Text = title;
             Fm.ShowDialog();
+            Fm.Dispose();
         }
 
         public static void ShowValueList(IList list, string title)
@@ -70,6 +71,7 @@ namespace TorsaRen.CtlExtend
             Fm.dataGridView1.DataSource = new CStringList(list);
             Fm.Text = title;
             Fm.ShowDialog();
+            Fm.Dispose();
         }
 
         /// <summary>
@@ -82,6 +84,7 @@ namespace TorsaRen.CtlExtend
             Fm.dataGridView1.DataSource = list;
             Fm.Text = title;
             Fm.ShowDialog();
+            Fm.Dispose();
         }
 
         public static void ShowList(IList list, string title)
@@ -90,6 +93,7 @@ namespace TorsaRen.CtlExtend
             Fm.dataGridView1.DataSource = list;
             Fm.Text = title;
             Fm.ShowDialog();
+            Fm.Dispose();
         }
     }
 }

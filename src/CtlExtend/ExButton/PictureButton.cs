@@ -59,7 +59,7 @@ namespace TorsaRen.CtlExtend.ExButton
 			// A disabled button draws its text in gray, ignoring TextColor.
 			if (Enabled)
 			{
-				e.Graphics.DrawString(Text, Font, new SolidBrush(TextColor), x, y);
+				using (Brush brush = new SolidBrush(TextColor)) e.Graphics.DrawString(Text, Font, brush, x, y);
 			}
 			else
 			{

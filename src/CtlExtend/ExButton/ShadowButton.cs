@@ -168,7 +168,7 @@ namespace TorsaRen.CtlExtend.ExButton
             // Clears the clip area with the parent's colour first, because the face and shadow
             // leave uncovered strips. This needs a parent; with none set, Parent is null and
             // painting throws.
-            e.Graphics.FillRectangle(new SolidBrush(this.Parent.BackColor), e.ClipRectangle);
+            using (Brush brush = new SolidBrush(this.Parent.BackColor)) e.Graphics.FillRectangle(brush, e.ClipRectangle);
             //画下面的图
             Rectangle newRect;
             if (MouseActionType == MouseActionType.Click)
@@ -183,25 +183,26 @@ namespace TorsaRen.CtlExtend.ExButton
             }
             // White goes underneath because the gradient fades to transparent, so the lower part
             // of the face blends toward white instead of the parent colour.
-            e.Graphics.FillRectangle(new SolidBrush(Color.White), newRect);
+            e.Graphics.FillRectangle(Brushes.White, newRect);
 
             LinearGradientFill(e.Graphics, newRect, FillColor, LinearGradientMode.Vertical);
             //画下方的阴影
             Rectangle newRect2 = new Rectangle(cFloatHeight, newRect.Top + newRect.Height, this.Width - cFloatHeight,
                 cFloatHeight - newRect.Top);
-            e.Graphics.FillRectangle(new SolidBrush(ShadowColor), newRect2);
+            using (Brush brush = new SolidBrush(ShadowColor)) e.Graphics.FillRectangle(brush, newRect2);
 
             // The right shadow runs from the face's right edge to the control's edge, starting
             // cFloatHeight down so the top-right corner stays the background colour.
             Rectangle newRect3 = new Rectangle(newRect.Left + newRect.Width, cFloatHeight,
                 this.Width - newRect.Left - newRect.Width, this.Height - cFloatHeight);
-            e.Graphics.FillRectangle(new SolidBrush(ShadowColor), newRect3);
+            using (Brush brush = new SolidBrush(ShadowColor)) e.Graphics.FillRectangle(brush, newRect3);
             //画边框
             if (!this.readOnly && this.Focused)
             {
                 Pen tmpPen = new Pen(Color.Black, 1.0f);
                 tmpPen.DashStyle = DashStyle.Dot;
                 e.Graphics.DrawRectangle(tmpPen, new Rectangle(newRect.X + 2, newRect.Y + 2, newRect.Width - 4, newRect.Height - 4));
+                tmpPen.Dispose();
             }
             //计算
             System.Drawing.Size szText = e.Graphics.MeasureString(this.Text, this.Font).ToSize();
@@ -212,7 +213,7 @@ namespace TorsaRen.CtlExtend.ExButton
             //写文字
             if (this.Enabled)
             {
-                e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(ForeColor), x, y);
+                using (Brush brush = new SolidBrush(ForeColor)) e.Graphics.DrawString(this.Text, this.Font, brush, x, y);
             }
             else
             {
@@ -261,6 +262,8 @@ namespace TorsaRen.CtlExtend.ExButton
             // Vertical here means solid at the top, fading toward the bottom.
             LinearGradientBrush br = new LinearGradientBrush(rect, System.Drawing.Color.FromArgb(255, clr), System.Drawing.Color.FromArgb(0, clr), mode);
             g.FillPath(br, graphPath);
+            br.Dispose();
+            graphPath.Dispose();
         }
 
         /// <summary>

@@ -46,7 +46,6 @@ namespace TorsaRen.CtlExtend.ExButton
 			{
 				return;
 			}
-			// A new Pen is made on every paint.
 			Pen pen = new Pen( Color.Black, 1);
 			int lineSplitX = groutButton.Left + groutButton.Width + distance_GroupItem/2;
 			int groupRight = groutButton.Left + groutButton.Width;
@@ -70,6 +69,7 @@ namespace TorsaRen.CtlExtend.ExButton
 
 			}
 			e.Graphics.DrawLine(pen, lineSplitX, minY, lineSplitX, maxY);
+			pen.Dispose();
 
 			if (Image != null)
 			{
@@ -77,6 +77,7 @@ namespace TorsaRen.CtlExtend.ExButton
 				Bitmap img = new Bitmap(Image);
 				img.MakeTransparent(Color.White);
 				e.Graphics.DrawImage(img, groutButton.Left + ImageLeft, groutButton.Top + ImageTop);
+				img.Dispose();
 			}
 		}
 
@@ -290,6 +291,7 @@ namespace TorsaRen.CtlExtend.ExButton
 			Bitmap img = new Bitmap(Image);
 			img.MakeTransparent(Color.White);
 			e.Graphics.DrawImage(img, ImageLeft, ImageTop);
+			img.Dispose();
 		}
 
 		/// <summary>
