@@ -104,7 +104,8 @@ namespace TorsaRen.Stubs
 
     /// <summary>
     /// Holds the T-SQL text and rewrites it for SQLite each time it runs; parameters go to SQLite
-    /// as they are.
+    /// as they are, but one whose Value is null counts as not supplied and the command is refused,
+    /// as SQL Server does.
     /// </summary>
     public class SqlServerStubCommand : IDbCommand
     {
@@ -146,25 +147,40 @@ namespace TorsaRen.Stubs
                 return 1;
             }
             inner.CommandText = Translate(CommandText);
+            CheckParameters();
             return inner.ExecuteNonQuery();
         }
 
         public object ExecuteScalar()
         {
             inner.CommandText = Translate(CommandText);
+            CheckParameters();
             return inner.ExecuteScalar();
         }
 
         public IDataReader ExecuteReader()
         {
             inner.CommandText = Translate(CommandText);
+            CheckParameters();
             return inner.ExecuteReader();
         }
 
         public IDataReader ExecuteReader(CommandBehavior behavior)
         {
             inner.CommandText = Translate(CommandText);
+            CheckParameters();
             return inner.ExecuteReader(behavior);
+        }
+
+        private void CheckParameters()
+        {
+            foreach (IDataParameter p in inner.Parameters)
+            {
+                if (p.Value == null)
+                {
+                    throw new InvalidOperationException("Parameter " + p.ParameterName + " has no value supplied.");
+                }
+            }
         }
 
         private const RegexOptions Opt = RegexOptions.IgnoreCase | RegexOptions.Singleline;

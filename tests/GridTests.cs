@@ -189,6 +189,14 @@ namespace TorsaRen.Tests
                 Assert.False(grid.Rows[1].Visible);
                 ExGridView.GridFilter(grid, "");
                 Assert.True(grid.Rows[1].Visible);
+                // The empty row for adding stays visible and is not removed.
+                grid.AllowUserToAddRows = true;
+                ExGridView.GridFilter(grid, "乙");
+                Assert.True(grid.Rows[grid.NewRowIndex].Visible);
+                ExGridView.GridFilter(grid, "");
+                grid.SelectAll();
+                ExGridView.RemoveAllSelected(grid);
+                Assert.Equal(1, grid.RowCount);
             }
         }
     }

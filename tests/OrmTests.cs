@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using TorsaRen.DB;
 using TorsaRen.Framework.CommWhere;
 using TorsaRen.Framework.ORM;
@@ -248,6 +250,28 @@ namespace TorsaRen.Tests
                 texts.Add(row.GetString(0));
             }
             Assert.Equal(new[] { "a", "b" }, texts);
+            db.ExecuteNonQuery("insert into TLog (FText) values (@t)", new SGKeyValuePair<string, object>("@t", null));
+            Assert.Equal(1L, db.ExecuteScalar("select count(1) from TLog where FText is null"));
+        }
+
+        [Fact]
+        public void DateLiteralsDoNotHangOnTheLocale()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                DateTime date = new DateTime(2024, 3, 4, 5, 6, 7);
+                Assert.Equal("'20240304 05:06:07'", new ExSql(eDBKind.MicrosoftSqlServer).GetToDateSql(date));
+                ExSql oracle = new ExSql(eDBKind.Oracle);
+                Assert.Equal("to_Date('2024-03-04', 'yyyy-mm-dd')", oracle.GetToDateSql(date));
+                Assert.Equal("to_Date('2024-03-04', 'yyyy-mm-dd')", oracle.GetToDateSql("2024-03-04"));
+                Assert.Equal("to_char(FDate, 'yyyy-mm-dd')", oracle.getDateTimeToStrSql("FDate"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -48,8 +48,8 @@ namespace TorsaRen.DB
         {
             IDbDataParameter Parameter = command.CreateParameter();
             Parameter.ParameterName = name;
-            // The value is assigned as given, with no conversion to DBNull.
-            Parameter.Value = Value;
+            // A null value is sent as DBNull, so the column gets NULL.
+            Parameter.Value = Value ?? System.DBNull.Value;
             return Parameter;
         }
 

@@ -107,10 +107,10 @@ namespace TorsaRen.DB
         {
             IList<int> selectedIdx = new List<int>();
             // Indices are gathered from the bottom up so each removal leaves the remaining indices
-            // valid.
+            // valid. The empty row for adding cannot be removed and is passed over.
             for (int i = Grd.Rows.Count - 1; i >= 0; i--)
             {
-                if (Grd.Rows[i].Selected)
+                if (Grd.Rows[i].Selected && !Grd.Rows[i].IsNewRow)
                 {
                     selectedIdx.Add(i);
                 }
@@ -145,9 +145,9 @@ namespace TorsaRen.DB
                         break;
                     }
                 }
-                // The current row stays visible even without a match, since hiding it while
-                // current is not allowed.
-                r.Visible = r == Grid.CurrentRow ? true : vis;
+                // The current row and the empty row for adding stay visible even without a match,
+                // since hiding either is not allowed.
+                r.Visible = r == Grid.CurrentRow || r.IsNewRow ? true : vis;
                 if (!r.Visible)
                 {
                     r.Selected = false;

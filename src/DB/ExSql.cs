@@ -1,5 +1,6 @@
 using System;
 using System.Data.OleDb;
+using System.Globalization;
 using System.Windows.Forms;
 using System.DirectoryServices;
 using TorsaRen.Extend;
@@ -32,7 +33,7 @@ namespace TorsaRen.DB
                     // literal; a null becomes ''.
                     return "'" + (dateStr ?? "").Replace("'", "''") + "'";
                 case eDBKind.Oracle:
-                    return "to_Date(\"" + dateStr + "\", \"yyyy-mm-dd\")";
+                    return "to_Date('" + (dateStr ?? "").Replace("'", "''") + "', 'yyyy-mm-dd')";
 				default:
 					throw new Exception("类型错误：" + _DBKind);
 			}
@@ -42,13 +43,13 @@ namespace TorsaRen.DB
 			switch (_DBKind)
 			{
 				case eDBKind.MicrosoftAccess:
-					// The DateTime is written with the current culture's default format, so the
-					// literal depends on the machine's locale.
-					return "#" + date + "#";
+					// The DateTime is written in a fixed format, so the literal does not depend on
+					// the machine's locale.
+					return "#" + date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "#";
 				case eDBKind.MicrosoftSqlServer:
-					return "'" + date + "'";
+					return "'" + date.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
 				case eDBKind.Oracle:
-					return "to_Date(\"" + date + "\", \"yyyy-mm-dd\")";
+					return "to_Date('" + date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "', 'yyyy-mm-dd')";
 				default:
 					throw new Exception("类型错误：" + _DBKind);
 			}
@@ -63,7 +64,7 @@ namespace TorsaRen.DB
 					// Style 120 gives yyyy-mm-dd hh:mi:ss.
 					return "convert(varchar, " + dateTimeFieldName + ", 120)";
 				case eDBKind.Oracle:
-					return "to_char(" + dateTimeFieldName + ", \"yyyy-mm-dd\")";
+					return "to_char(" + dateTimeFieldName + ", 'yyyy-mm-dd')";
 				default:
 					throw new Exception("类型错误：" + _DBKind);
 			}
@@ -73,7 +74,7 @@ namespace TorsaRen.DB
         /// must be checked against the shortest array before use.
         /// </summary>
         public static string[] cSubStrFun = { "subStr", "mid", "substring", "subStr" };
-        public static string[] cStrLengthFun = { "length", "", "len", "length", "length" };
+        public static string[] cStrLengthFun = { "length", "len", "len", "length", "length" };
         public static string[] cStrLinkSymbol = { "+", "+", "+", "||" };
         public static string[] cBlobFieldName = { "blob", "memo", "blob", "blob" };
         public static string[] cDateTimeFieldName = { "dateTime", "dateTime", "dateTime", "date" };
