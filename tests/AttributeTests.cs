@@ -97,8 +97,14 @@ namespace TorsaRen.Tests
                 AttributeEditUc edit = new AttributeEditUc { Dock = DockStyle.Fill };
                 edit.Depict = rule.GetActiveBabyAttribute();
                 edit.Value = rule.GetValue(7);
+                Assert.Equal(2, edit.Value.Count);
                 form.Controls.Add(edit);
                 form.Show();
+                edit.Value = null;
+                Assert.False(Ui.Find<CheckBox>(edit, c => c.Text == "读书").Checked);
+                edit.Hide();
+                edit.Value = rule.GetValue(7);
+                edit.Show();
                 Assert.True(Ui.Find<CheckBox>(edit, c => c.Text == "读书").Checked);
                 Assert.Equal("小说", Ui.Find<TextBox>(edit, t => true).Text);
                 Assert.True(Ui.Find<RadioButton>(edit, r => r.Text == "女").Checked);

@@ -18,12 +18,15 @@ namespace TorsaRen.Develop.CommAttribute {
 
     /// <summary>
     /// Built on demand by letting each item append its values to a new list; null until Depict is
-    /// set.
+    /// set. Before the items are created, the stored value is given back.
     /// </summary>
     public IList<AttributeValue> Value {
       get {
         if (Depict == null) {
           return null;
+        }
+        if (Items.Count == 0 && value != null) {
+          return value;
         }
         IList<AttributeValue> result=new List<AttributeValue>();
         for(int i=0;i<Items.Count;i++){
@@ -36,9 +39,9 @@ namespace TorsaRen.Develop.CommAttribute {
           return;
         }
         this.value=value;
-        // While hidden, the value is only stored; the Load handler applies it after the items have
-        // been created.
-        if (Visible) {
+        // Before the items are created, the value is only stored; the Load handler applies it after
+        // creating them.
+        if (Items.Count > 0) {
           SetValue();
         }
       }
@@ -50,7 +53,8 @@ namespace TorsaRen.Develop.CommAttribute {
         Array[i] = new List<AttributeValue>();
       }
       // Sorts each value to the item whose Depict.Id matches; values with no match are dropped.
-      foreach (AttributeValue item in value) {
+      // A null value clears every item.
+      foreach (AttributeValue item in value ?? new List<AttributeValue>()) {
         for (int i = 0; i < Array.Length; i++) {
           if (Items[i].Depict.Id == item.AttributeId) {
             Array[i].Add(item);

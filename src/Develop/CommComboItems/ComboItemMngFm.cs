@@ -76,6 +76,7 @@ namespace TorsaRen.Develop.CommComboItems
             fm.Config = this.Config;
             fm.AfterSave += new EventHandler<TorsaRen.Extend.EventArgs<ComboItem>>(DictAfterSave);
             fm.ShowDialog();
+            fm.Dispose();
         }
 
         private void CrmDictEditTs_Click(object sender, EventArgs e)
@@ -88,6 +89,7 @@ namespace TorsaRen.Develop.CommComboItems
             // Edit is enabled only while exactly one row is selected, so Current is set here.
             fm.Value = DictBind.Current;
             fm.ShowDialog();
+            fm.Dispose();
         }
 
         private void CrmDictDeleteTs_Click(object sender, EventArgs e)

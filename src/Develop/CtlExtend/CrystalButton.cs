@@ -88,9 +88,8 @@ namespace TorsaRen.Develop.CtlExtend
 
             GraphicsPath textPath = new GraphicsPath();
             RectangleF rc_path = fill_path.GetBounds();
-            // The bounds already include _darkOffset, so adding it again moves the text 4 px when
-            // pressed while the body moves 2.
-            Rectangle rc = new Rectangle((int)rc_path.X + _darkOffset, (int)rc_path.Y + _darkOffset, (int)rc_path.Width, (int)rc_path.Height);
+            // The bounds already include _darkOffset, so the text stays centred on the body.
+            Rectangle rc = new Rectangle((int)rc_path.X, (int)rc_path.Y, (int)rc_path.Width, (int)rc_path.Height);
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
@@ -101,6 +100,17 @@ namespace TorsaRen.Develop.CtlExtend
             Pen p_text = new Pen(this.ForeColor, 1.0f);
             g.DrawPath(p_text, textPath);
             gc.DrawPath(p_text, textPath);
+            p_text.Dispose();
+            sf.Dispose();
+            textPath.Dispose();
+            gc.Dispose();
+            bmp.Dispose();
+            top_brush.Dispose();
+            top_path.Dispose();
+            shadow_brush.Dispose();
+            shadow_path.Dispose();
+            fill_brush.Dispose();
+            fill_path.Dispose();
         }
 
 

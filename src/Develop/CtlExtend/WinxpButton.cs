@@ -67,7 +67,7 @@ namespace TorsaRen.Develop.CtlExtend
         protected override void OnPaint(PaintEventArgs e)
         {
             // Needs a parent, as Parent.BackColor is read on every paint.
-            e.Graphics.FillRectangle(new SolidBrush(this.Parent.BackColor), e.ClipRectangle);
+            using (Brush brush = new SolidBrush(this.Parent.BackColor)) e.Graphics.FillRectangle(brush, e.ClipRectangle);
             // Order sets priority: disabled beats pressed, pressed beats hover, hover beats focus.
             if (!Enabled)
             {
@@ -104,13 +104,13 @@ namespace TorsaRen.Develop.CtlExtend
         private void my_onmouseup(object sender, MouseEventArgs e)
         {
             my_mousedown = false;
-            // Paints at once through a new Graphics rather than Invalidate. That Graphics and the
-            // brushes and pens made in OnPaint are never disposed.
+            // Paints at once through a new Graphics rather than Invalidate, then releases it.
             PaintEventArgs pev2 = new PaintEventArgs(
                 this.CreateGraphics(),
                 this.ClientRectangle
             );
             OnPaint(pev2);
+            pev2.Graphics.Dispose();
         }
 
         private void my_onmouseenter(object sender, EventArgs e)
@@ -121,6 +121,7 @@ namespace TorsaRen.Develop.CtlExtend
                 this.ClientRectangle
             );
             OnPaint(pev2);
+            pev2.Graphics.Dispose();
         }
 
         private void my_onmouseleave(object sender, EventArgs e)
@@ -131,6 +132,7 @@ namespace TorsaRen.Develop.CtlExtend
                 this.ClientRectangle
             );
             OnPaint(pev2);
+            pev2.Graphics.Dispose();
         }
         //画边框
         private void drawborder(Graphics g, int state)
@@ -145,6 +147,7 @@ namespace TorsaRen.Develop.CtlExtend
                 g.DrawLine(my_texttpen, 1, 1, Width - 2, 1);
                 g.DrawLine(my_texttpen, Width - 1, 2, Width - 1, Height - 2);
                 g.DrawLine(my_texttpen, 2, Height - 1, Width - 2, Height - 1);
+                my_texttpen.Dispose();
             }
             else if (state == 2)//包含焦点
             {
@@ -153,6 +156,7 @@ namespace TorsaRen.Develop.CtlExtend
                 g.DrawLine(my_texttpen, 1, 1, Width - 2, 1);
                 g.DrawLine(my_texttpen, Width - 1, 2, Width - 1, Height - 2);
                 g.DrawLine(my_texttpen, 2, Height - 1, Width - 2, Height - 1);
+                my_texttpen.Dispose();
             }
             else if (state == 3)//有左键按下
             {
@@ -161,6 +165,7 @@ namespace TorsaRen.Develop.CtlExtend
                 g.DrawLine(my_texttpen, 1, 1, Width - 2, 1);
                 g.DrawLine(my_texttpen, Width - 1, 2, Width - 1, Height - 2);
                 g.DrawLine(my_texttpen, 2, Height - 1, Width - 2, Height - 1);
+                my_texttpen.Dispose();
             }
             else if (state == 4)//禁用
             {
@@ -169,6 +174,7 @@ namespace TorsaRen.Develop.CtlExtend
                 g.DrawLine(my_texttpen, 1, 1, Width - 2, 1);
                 g.DrawLine(my_texttpen, Width - 1, 2, Width - 1, Height - 2);
                 g.DrawLine(my_texttpen, 2, Height - 1, Width - 2, Height - 1);
+                my_texttpen.Dispose();
             }
             else if (state == 5)//焦点
             {
@@ -177,6 +183,7 @@ namespace TorsaRen.Develop.CtlExtend
                 g.DrawLine(my_texttpen, 1, 1, Width - 2, 1);
                 g.DrawLine(my_texttpen, Width - 1, 2, Width - 1, Height - 2);
                 g.DrawLine(my_texttpen, 2, Height - 1, Width - 2, Height - 1);
+                my_texttpen.Dispose();
             }
             // The outer outline has clipped corners: short diagonals join edges that stop 2 pixels
             // from each corner. It is grey when disabled and black otherwise.
@@ -191,6 +198,7 @@ namespace TorsaRen.Develop.CtlExtend
                 g.DrawLine(my_texttpen3, 0, Height - 3, 2, Height - 1);
                 g.DrawLine(my_texttpen3, Width - 3, 0, Width - 1, 2);
                 g.DrawLine(my_texttpen3, Width - 3, Height - 1, Width - 1, Height - 3);
+                my_texttpen3.Dispose();
             }
             else
             {
@@ -238,7 +246,7 @@ namespace TorsaRen.Develop.CtlExtend
         private void paintback(Graphics g, Color c)
         {
             // Fills inside a 3-pixel inset so the border lines stay visible.
-            g.FillRectangle(new SolidBrush(c), 3, 3, Width - 6, Height - 6);
+            using (Brush brush = new SolidBrush(c)) g.FillRectangle(brush, 3, 3, Width - 6, Height - 6);
         }
 
         private void writetext(Graphics g)
@@ -255,6 +263,7 @@ namespace TorsaRen.Develop.CtlExtend
                 g.DrawString(Text, Font, Brushes.Black, x, y); //文字阴影
                 SolidBrush drawb = new SolidBrush(m_textcolor);
                 g.DrawString(Text, Font, drawb, x, y); //文字
+                drawb.Dispose();
             }
             else
             {

@@ -35,11 +35,10 @@ namespace TorsaRen.Develop.Sample
         /// <returns></returns>
         public static bool Overlap(Rectangle RectA, Rectangle RectB)
         {
-            // Tests each rectangle's four corners against the other. A cross shape, where neither
-            // holds a corner of the other, returns false; rectangles that only touch along an edge
-            // return true.
-            return Comprisal(RectA, RectB.Location) || Comprisal(RectA, new Point(RectB.Right, RectB.Top)) || Comprisal(RectA, new Point(RectB.Right, RectB.Bottom)) || Comprisal(RectA, new Point(RectB.Left, RectB.Bottom))
-                || Comprisal(RectB, RectA.Location) || Comprisal(RectB, new Point(RectA.Right, RectA.Top)) || Comprisal(RectB, new Point(RectA.Right, RectA.Bottom)) || Comprisal(RectB, new Point(RectA.Left, RectA.Bottom));
+            // The spans overlap on both axes, so a cross shape, where neither holds a corner of the
+            // other, overlaps too; as in Comprisal, edges are inclusive, so rectangles that only
+            // touch along an edge return true.
+            return RectA.Left <= RectB.Right && RectB.Left <= RectA.Right && RectA.Top <= RectB.Bottom && RectB.Top <= RectA.Bottom;
         }
 
 
