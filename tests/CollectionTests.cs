@@ -11,6 +11,7 @@ namespace TorsaRen.Tests
     public class Animal { public int Id { get; set; } public string Name { get; set; } }
     public class Dog : Animal { }
     public class Cat : Animal { }
+    public class Badge { public int Id { get { return 9; } } public string Name { get; set; } }
 
     public class AnimalDict : KeyDict<Animal, int>
     {
@@ -130,6 +131,9 @@ namespace TorsaRen.Tests
             Assert.True(clone.CompProperty(a, d));
             d.Name = "乙";
             Assert.False(clone.CompProperty(a, d));
+            Badge badge = new Badge();
+            clone.CopyProperty(a, badge);
+            Assert.Equal("甲", badge.Name);
         }
     }
 }

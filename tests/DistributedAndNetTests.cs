@@ -151,6 +151,7 @@ namespace TorsaRen.Tests
         public void Md5OfText()
         {
             Assert.Equal("900150983CD24FB0D6963F7D28E17F72", ExSafe.GetMD5("abc"));
+            Assert.Equal("A7BAC2239FCDCB3A067903D8077C4A07", ExSafe.GetMD5("中文"));
         }
     }
 

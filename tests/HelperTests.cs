@@ -76,6 +76,9 @@ namespace TorsaRen.Tests
             string s = "abcdef";
             Assert.Equal("ab", ExString.Cut(ref s, 2));
             Assert.Equal("cdef", s);
+            s = null;
+            Assert.Equal("", ExString.Cut(ref s, 2));
+            Assert.Equal("", s);
             s = "k=v;rest";
             Assert.Equal("k=v", ExString.Cut(ref s, ";"));
             Assert.Equal("rest", ExString.Cut(ref s, ";"));

@@ -132,11 +132,11 @@ namespace TorsaRen.Extend
 			{
 				return ((IComparable)x1).CompareTo(x2);
 			}
-			// When only x2 is comparable the result comes from x2's side, so its sign is the
-			// reverse of x1 versus x2.
+			// When only x2 is comparable the result comes from x2's side, so its sign is turned
+			// back to x1 versus x2.
 			if (x2 is IComparable)
 			{
-				return ((IComparable)x2).CompareTo(x1);
+				return -((IComparable)x2).CompareTo(x1);
 			}
 			return x1.ToString().CompareTo(x2.ToString());
 		}

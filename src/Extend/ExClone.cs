@@ -74,6 +74,10 @@ namespace TorsaRen.Extend {
             }
 
             foreach (var item in converter.PropertyMaps) {
+                // A target property with no setter is passed over.
+                if (!item.PropertyT.CanWrite) {
+                    continue;
+                }
                 var value = item.PropertyS.GetValue(s, null);
                 item.PropertyT.SetValue(t, value, null);
             }

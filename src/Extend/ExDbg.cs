@@ -143,29 +143,35 @@ namespace TorsaRen.Extend
             var arr = Process.GetProcesses();
             foreach (Process ps in arr)
             {
-                // Ids 0 and 4 are skipped; for the other processes, reading MainModule or Modules
-                // throws when the process cannot be accessed, which ends the whole listing.
+                // Ids 0 and 4 are skipped; a process whose MainModule or Modules cannot be read
+                // (access denied, other bitness) is skipped too, and the listing goes on.
                 if (ps.Id != 0 && ps.Id != 4)
                 {
-                    result.Add(new ProcessesInfo
-                               {
-                                   Id = ps.Id,
-                                   Name = ps.MainModule.ModuleName,
-                                   FileName = ps.MainModule.FileName
-                               });
-                    foreach (ProcessModule pm in ps.Modules)
+                    try
                     {
-                        // ProcessModule has no value equality, so this compares references from
-                        // two separate reads and may not exclude the main module.
-                        if (pm != ps.MainModule)
+                        result.Add(new ProcessesInfo
+                                   {
+                                       Id = ps.Id,
+                                       Name = ps.MainModule.ModuleName,
+                                       FileName = ps.MainModule.FileName
+                                   });
+                        foreach (ProcessModule pm in ps.Modules)
                         {
-                            result.Add(new ProcessesInfo
-                                       {
-                                           ParentId = ps.Id,
-                                           Name = pm.ModuleName,
-                                           FileName = pm.FileName
-                                       });
+                            // Each read gives a new ProcessModule, so the main module is known by
+                            // its base address.
+                            if (pm.BaseAddress != ps.MainModule.BaseAddress)
+                            {
+                                result.Add(new ProcessesInfo
+                                           {
+                                               ParentId = ps.Id,
+                                               Name = pm.ModuleName,
+                                               FileName = pm.FileName
+                                           });
+                            }
                         }
+                    }
+                    catch (System.ComponentModel.Win32Exception)
+                    {
                     }
                 }
             }

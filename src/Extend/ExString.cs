@@ -128,7 +128,7 @@ namespace TorsaRen.Extend {
     /// </summary>
     public static string Cut(ref string S, int Len) {
       string result=SafeSubstring(S, 0, Len);
-      S = SafeSubstring(S, result.Length, S.Length);
+      S = SafeSubstring(S, result.Length);
       return result;
     }
 

@@ -281,6 +281,7 @@ namespace TorsaRen.Extend
             process.StartInfo.FileName = processName;
             process.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
             process.Start();
+            process.Dispose();
         }
 
         #endregion

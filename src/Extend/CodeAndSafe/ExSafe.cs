@@ -17,11 +17,11 @@ namespace TorsaRen.Extend.CodeAndSafe
         /// <returns></returns>
         public static String GetMD5(String value)
         {
-            ASCIIEncoding asciiEncoding = new ASCIIEncoding();
+            UTF8Encoding utf8Encoding = new UTF8Encoding();
             MD5 mD5 = new MD5CryptoServiceProvider();
-            // ASCIIEncoding turns non-ASCII characters into '?', so different non-ASCII inputs can
-            // hash the same.
-            var buff = mD5.ComputeHash(asciiEncoding.GetBytes(value));
+            // UTF-8 keeps every character, so different non-ASCII inputs hash differently; ASCII
+            // text gives the same bytes as before.
+            var buff = mD5.ComputeHash(utf8Encoding.GetBytes(value));
             return BitConverter.ToString(buff).Replace("-", "");
         }
 

@@ -124,13 +124,12 @@ namespace TorsaRen.Extend.Extend
 		#region IList 成员
 
 		/// <summary>
-		/// Returns the first index of the value, which for a duplicate is the earlier copy, not the
-		/// slot just added.
+		/// Returns the index of the slot just added, even for a duplicate.
 		/// </summary>
 		public int Add(object value)
 		{
 			Items.Add(Ex.To<C>(value));
-			return IndexOf(value);
+			return Items.Count - 1;
 		}
 
 		public bool Contains(object value)
@@ -149,13 +148,13 @@ namespace TorsaRen.Extend.Extend
 		}
 
 		/// <summary>
-		/// Reports a fixed size even though Add, Insert and Remove still change the count.
+		/// Add, Insert and Remove change the count, so the size is not fixed.
 		/// </summary>
 		public bool IsFixedSize
 		{
 			get
 			{
-				return true;
+				return false;
 			}
 		}
 
