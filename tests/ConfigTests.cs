@@ -63,6 +63,7 @@ namespace TorsaRen.Tests
             IniFile ini = new IniFile(file);
             Assert.True(ini.WriteValue("选项", "满", new string('x', 4000)));
             Assert.Equal(4000, ini.ReadValue("选项", "满").Length);
+            Assert.False(new IniFile(TempFile(".ini")).WriteValue("选项", "名称", "无目录"));
 
             string encoded = TempFile(".ini");
             CheckStore(new ConfigImpl_Ini(encoded, true));
@@ -94,6 +95,18 @@ namespace TorsaRen.Tests
             Assert.Null(replaced.ReadString("选项", "名称"));
             replaced.WriteString("选项", "名称", "新");
             Assert.Equal("新", new ConfigImpl_XML(file, false).ReadString("选项", "名称"));
+            // A locked file is not taken for a broken one, so its settings are kept.
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                Assert.ThrowsAny<IOException>(() => new ConfigImpl_XML(file, false));
+            }
+            Assert.Equal("新", new ConfigImpl_XML(file, false).ReadString("选项", "名称"));
+            // A key named like a later section is not taken for that section.
+            ConfigImpl_XML sections = new ConfigImpl_XML(file, false);
+            sections.WriteString("甲", "X", "0");
+            sections.WriteString("乙", "K", "2");
+            sections.WriteString("甲", "乙", "1");
+            Assert.Equal("2", new ConfigImpl_XML(file, false).ReadString("乙", "K"));
         }
     }
 }

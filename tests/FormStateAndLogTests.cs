@@ -202,6 +202,13 @@ namespace TorsaRen.Tests
             log.End();
             Assert.Equal(100, File.ReadAllLines(file).Count(l => l.Contains("线程")));
             Assert.Equal(100, log.Count[LogLevel.Info]);
+            // Push time 0 writes at once, with no timer.
+            file = TempLog();
+            using (SimpleLog2ThreadSafeText immediate = new SimpleLog2ThreadSafeText(file, false, 0, LogLevel.Info))
+            {
+                immediate.WriteInfo("立即");
+                Assert.Contains("立即", ReadShared(file));
+            }
         }
 
         [Fact]

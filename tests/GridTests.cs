@@ -90,6 +90,8 @@ namespace TorsaRen.Tests
                 Assert.Equal(new[] { "苹果", "梨子", "桃" }, bind.DataSource.Select(f => f.Name));
                 bind.Clear();
                 Assert.Equal(0, bind.Count);
+                bind.Current = plum;
+                Assert.Equal(0, bind.Count);
             }
         }
 
@@ -135,6 +137,10 @@ namespace TorsaRen.Tests
                 Ui.AnswerMessageBox(reset.PerformClick, DialogResult.OK);
                 Assert.Equal(80, bind.GetColumn("Name").Width);
             }
+            ColumnCfg first = new ColumnCfg();
+            ColumnCfgMng columns = new ColumnCfgMng { first, new ColumnCfg() };
+            columns.Clone().RemoveAt(0);
+            Assert.Same(first, columns[0]);
         }
 
         [Fact]

@@ -174,11 +174,12 @@ namespace TorsaRen.Framework.CommWhere {
 
         private void InitWhereCb() {
             if (this.rem == null) {
-                // Items are cleared only when the store is removed. With a store, results are
-                // appended, so switching from one store to another keeps the old entries.
+                // Items are cleared when the store is removed, and before a store's presets are
+                // listed, so switching stores drops the old store's entries.
                 this.WhereCb.Items.Clear();
             }
             else {
+                this.WhereCb.Items.Clear();
                 IList<WhereListRemItem> values = rem.Query(Key);
                 this.WhereCb.Items.AddRange(TorsaRen.Extend.Extend.ExIList.ToArray(values));
                 foreach (WhereListRemItem item in values) {

@@ -40,10 +40,9 @@ namespace TorsaRen.Framework.Config {
         }
         section = value;
         EncodeSection = Encode ? TorsaRen.Extend.ExConvertHex.GetHexStr(section) : section;
-        XmlNodeList Nodes = xmlRoot.GetElementsByTagName(cKeyHead + EncodeSection);
-        if (Nodes.Count >= 1) {
-          this.xmlSection = Nodes[0] as XmlElement;
-        } else {
+        // Only the root's own children are sections; a key of the same name is not one.
+        this.xmlSection = xmlRoot[cKeyHead + EncodeSection];
+        if (xmlSection == null) {
           // A missing section is created and saved at once, so even a read can write the file.
           xmlSection = xmlDoc.CreateElement(cKeyHead + EncodeSection);
           xmlRoot.AppendChild(xmlSection);
@@ -73,8 +72,9 @@ namespace TorsaRen.Framework.Config {
         // No resolver, so external entities and DTDs are never fetched while loading.
         xmlDoc.XmlResolver = null;
         xmlDoc.Load(FileName);
-      } catch {
-        // A missing or unreadable file is replaced by a new, empty config.
+      } catch (System.Exception e) when (e is System.IO.FileNotFoundException || e is XmlException) {
+        // A missing or unparsable file is replaced by a new, empty config; one that cannot be
+        // read now (locked, no rights) throws, so its settings are not overwritten.
         NewXmlDoc();
       }
       XmlNodeList Nodes = xmlDoc.GetElementsByTagName(cRootId);

@@ -48,8 +48,9 @@ namespace TorsaRen.Framework.Config
                 return false;
             }
  
-            WritePrivateProfileString(Section, Key, Value, FileName);
-            return true;
+            // The API's result is passed on, so a failed write (missing folder, read-only file)
+            // gives false.
+            return WritePrivateProfileString(Section, Key, Value, FileName) != 0;
         }
 
         // 读取INI文件

@@ -85,8 +85,12 @@ namespace TorsaRen.Framework.GridBind
         /// <returns></returns>
         public ColumnCfgMng Clone()
         {
-            // Shallow copy: the ColumnCfg items are shared, not duplicated.
-            return this.MemberwiseClone() as ColumnCfgMng;
+            // Shallow copy: the ColumnCfg items are shared, not duplicated, but the clone has a list
+            // of its own, so changing it leaves this one as it was.
+            ColumnCfgMng clone = new ColumnCfgMng();
+            clone.Frozen = Frozen;
+            clone.AddRange(this);
+            return clone;
         }
 
     }

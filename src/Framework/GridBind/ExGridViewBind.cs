@@ -86,10 +86,13 @@ namespace TorsaRen.Framework.GridBind
                     }
                 }
                 // This runs when value is not in the list. It replaces the current item with value
-                // instead of moving to it. If there is no current item, IndexOf returns -1 and the
-                // indexer receives -1.
-                this.DataSource[this.DataSource.IndexOf(Current)] = value;
-                this.Refresh();
+                // instead of moving to it. With no current item there is nothing to replace.
+                int index = this.DataSource.IndexOf(Current);
+                if (index >= 0)
+                {
+                    this.DataSource[index] = value;
+                    this.Refresh();
+                }
             }
 
         }
@@ -422,7 +425,8 @@ namespace TorsaRen.Framework.GridBind
 
             if (grid.MultiSelect)
             {
-                for (int i = grid.Rows.Count - count; i < grid.Rows.Count; i++)
+                // Rows are counted from the list, so the grid's empty row for adding is not one.
+                for (int i = BindingList.Count - count; i < BindingList.Count; i++)
                 {
                     grid.Rows[i].Selected = true;
                 }
@@ -441,9 +445,9 @@ namespace TorsaRen.Framework.GridBind
 
             if (grid.MultiSelect)
             {
-                // Assumes the new item appears as the last grid row. It does not guard against an
-                // empty grid.
-                grid.Rows[grid.Rows.Count - 1].Selected = true;
+                // The new item's row is the last of the list's, before the grid's empty row for
+                // adding.
+                grid.Rows[BindingList.Count - 1].Selected = true;
             }
 
             if (countChanged != null)
@@ -618,6 +622,7 @@ namespace TorsaRen.Framework.GridBind
             {
                 SetDisplayCfg(fm.Value);
             }
+            fm.Dispose();
         }
 
         void gmSave_Click(object sender, EventArgs e)

@@ -105,6 +105,7 @@ namespace TorsaRen.Framework.Log {
     #region SimpleLog 成员
     public void Dispose() {
       End();
+      Application.ApplicationExit -= ApplicationExit;
     }
 
     //-------------------------------------------------------

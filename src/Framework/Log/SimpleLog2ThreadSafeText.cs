@@ -23,11 +23,14 @@ namespace TorsaRen.Framework.Log
             LockObj = new object();
             this.PushTime = PushTime;
             timer = new System.Timers.Timer();
-            // PushTime is in milliseconds; zero would make Timer.Interval throw, since it must be
-            // positive.
-            timer.Interval = PushTime;
-            timer.Elapsed += new System.Timers.ElapsedEventHandler(Push);
-            timer.Start();
+            // PushTime is in milliseconds; 0 writes at once through the inner log, so no timer is
+            // started (Timer.Interval must be positive).
+            if (PushTime > 0)
+            {
+                timer.Interval = PushTime;
+                timer.Elapsed += new System.Timers.ElapsedEventHandler(Push);
+                timer.Start();
+            }
 
 
         }
@@ -60,6 +63,8 @@ namespace TorsaRen.Framework.Log
         public void Dispose()
         {
             End();            
+            System.AppDomain.CurrentDomain.ProcessExit -= new System.EventHandler(ProcessExit);
+            timer.Dispose();
         }
         #region IAsyncEngine 成员
 

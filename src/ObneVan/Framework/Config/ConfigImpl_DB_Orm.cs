@@ -53,8 +53,8 @@ namespace TorsaRen.ObneVan.Framework.Config
         public override bool WriteString(string Section, string Key, string Value)
         {
             var entity = GetEntity(Section, Key);
-            // A new item stores the arguments as given, not in normalised form.
-            if (entity == null) { entity = new EnConfigItem { Section = Section, Key = Key }; }
+            // A new item stores section and key in the normalised form that GetEntity looks up.
+            if (entity == null) { entity = new EnConfigItem { Section = cConfig.ArrangeKey(Section), Key = cConfig.ArrangeKey(Key) }; }
             entity.Value = Value;
 
             // Id 0 means the row was not loaded, so it is inserted; otherwise the loaded row is
