@@ -50,6 +50,8 @@ namespace TorsaRen.Tests
                 new FormRem(second, cfg);
                 Assert.Equal(new Point(40, 50), second.Location);
                 Assert.Equal(new Size(420, 330), second.Size);
+                // The entry is named by the MD5 of the form's type name, the same in every run.
+                Assert.Equal("D3EC971600E4DED273C843C3F69BE683", FormRem.DefGetFmIdentify(second));
             }
             using (RememberedForm other = new RememberedForm { Location = new Point(5, 6) })
             {

@@ -95,8 +95,9 @@ namespace TorsaRen.CtlExtend
 
         public static string DefGetFmIdentify(Form Fm)
         {
-            // All instances of the same form type share one settings entry.
-            return Fm.GetType().FullName.GetHashCode().ToString();
+            // All instances of the same form type share one settings entry, named by the MD5 of
+            // the type name, so it is the same in every run.
+            return TorsaRen.Extend.CodeAndSafe.ExSafe.GetMD5(Fm.GetType().FullName);
         }
 
         public static string DefGetFmRemValue(Form Fm)

@@ -783,11 +783,10 @@ namespace TorsaRen.Framework.GridBind
                 while (con != null);
                 if (this.gridKey.Length > 50)
                 {
-                    // The hash is put in front of the full key before cutting to 50 characters, so
-                    // long keys with the same start still differ. The key depends on
-                    // string.GetHashCode, so it can change between runtimes, and a saved layout
-                    // may then no longer be found.
-                    this.gridKey = (this.gridKey.GetHashCode().ToString() + gridKey).Substring(0, 50);
+                    // The first 16 hex digits of the key's MD5 are put in front of the full key
+                    // before cutting to 50 characters, so long keys with the same start still
+                    // differ, and the key is the same in every run.
+                    this.gridKey = (TorsaRen.Extend.CodeAndSafe.ExSafe.GetMD5(this.gridKey).Substring(0, 16) + gridKey).Substring(0, 50);
                 }
             }
             return this.gridKey;
