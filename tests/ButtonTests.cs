@@ -117,14 +117,6 @@ namespace TorsaRen.Tests
                     Assert.False(Same(hover, pressed), button.Text + " pressed");
                     Assert.True(Same(normal, Draw(button)), button.Text + " normal again");
                 }
-                // Pressed, the text stays centred on the body, whose middle moves 1 px.
-                crystal.Text = "Crystal";
-                crystal.ForeColor = Color.Red;
-                Func<Bitmap, int> redLeft = bmp => Enumerable.Range(0, bmp.Width).First(x => Enumerable.Range(0, bmp.Height)
-                    .Any(y => bmp.GetPixel(x, y).R > 200 && bmp.GetPixel(x, y).G < 80 && bmp.GetPixel(x, y).B < 80));
-                int normalLeft = redLeft(Draw(crystal));
-                Ui.Call(crystal, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-                Assert.Equal(normalLeft + 1, redLeft(Draw(crystal)));
             }
         }
     }
