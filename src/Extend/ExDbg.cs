@@ -149,17 +149,19 @@ namespace TorsaRen.Extend
                 {
                     try
                     {
+                        // Each read of MainModule lists the modules again, so it is read once.
+                        ProcessModule mainModule = ps.MainModule;
                         result.Add(new ProcessesInfo
                                    {
                                        Id = ps.Id,
-                                       Name = ps.MainModule.ModuleName,
-                                       FileName = ps.MainModule.FileName
+                                       Name = mainModule.ModuleName,
+                                       FileName = mainModule.FileName
                                    });
                         foreach (ProcessModule pm in ps.Modules)
                         {
-                            // Each read gives a new ProcessModule, so the main module is known by
-                            // its base address.
-                            if (pm.BaseAddress != ps.MainModule.BaseAddress)
+                            // Modules and MainModule give separate ProcessModule objects, so the
+                            // main module is known by its base address.
+                            if (pm.BaseAddress != mainModule.BaseAddress)
                             {
                                 result.Add(new ProcessesInfo
                                            {

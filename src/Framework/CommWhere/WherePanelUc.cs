@@ -173,13 +173,9 @@ namespace TorsaRen.Framework.CommWhere {
         }
 
         private void InitWhereCb() {
-            if (this.rem == null) {
-                // Items are cleared when the store is removed, and before a store's presets are
-                // listed, so switching stores drops the old store's entries.
-                this.WhereCb.Items.Clear();
-            }
-            else {
-                this.WhereCb.Items.Clear();
+            // Items are cleared first, so removing or switching the store drops the old entries.
+            this.WhereCb.Items.Clear();
+            if (this.rem != null) {
                 IList<WhereListRemItem> values = rem.Query(Key);
                 this.WhereCb.Items.AddRange(TorsaRen.Extend.Extend.ExIList.ToArray(values));
                 foreach (WhereListRemItem item in values) {
