@@ -269,18 +269,18 @@ namespace TorsaRen.Framework.CommWhere {
                 }
             }
             if (ret == null) {
-                WhereListRemItem tmprot = new WhereListRemItem();
-                tmprot.Name = strName;
-                tmprot.Where = WhereList.GetFromControl(this);
+                WhereListRemItem newItem = new WhereListRemItem();
+                newItem.Name = strName;
+                newItem.Where = WhereList.GetFromControl(this);
 
                 if (EvtGetRemWhere != null) {
                     WhereEventArgs m = new WhereEventArgs();
-                    m.Value = tmprot.Where;
+                    m.Value = newItem.Where;
                     EvtGetRemWhere(this, m);
                 }
-                this.WhereRem.Save(Key, tmprot);
-                this.WhereCb.Items.Add(tmprot);
-                ret = tmprot;
+                this.WhereRem.Save(Key, newItem);
+                this.WhereCb.Items.Add(newItem);
+                ret = newItem;
             }
             // The handler is detached so selecting the saved preset does not reload it into the
             // fields the user just saved.

@@ -61,7 +61,7 @@ namespace TorsaRen.Framework.CommWhere
             // The table check runs in the constructor, so every instance touches the database once
             // before any query and may create the table.
             Orm = new WhereItemOrm(connProvider);
-            Orm.AccreditWhereRemTable();
+            Orm.EnsureWhereRemTable();
         }
 
         #region IWhereRem 成员
@@ -225,7 +225,7 @@ namespace TorsaRen.Framework.CommWhere
             /// Probes for the table with a query that returns no rows; any failure is taken as a
             /// missing table and it is created with both indexes for the detected database kind.
             /// </summary>
-            public void AccreditWhereRemTable()
+            public void EnsureWhereRemTable()
             {
                 try
                 {

@@ -41,9 +41,9 @@ namespace TorsaRen.Framework.Config
             {
                 Value = "";
             }
-            // Values longer than 4000 characters are refused because ReadValue reads through a
-            // buffer of 4000 characters and the terminator and could not return them whole.
-            if (Value.Length > 4000)
+            // Values longer than MaxValueLen characters are refused because ReadValue reads through a
+            // buffer of MaxValueLen characters and the terminator and could not return them whole.
+            if (Value.Length > cConfig.MaxValueLen)
             {
                 return false;
             }
@@ -58,9 +58,9 @@ namespace TorsaRen.Framework.Config
         public string ReadValue(string Section, string Key)
         {
             // Missing keys come back as an empty string, the default passed to the API.
-            StringBuilder temp = new StringBuilder(4001);
+            StringBuilder temp = new StringBuilder(cConfig.MaxValueLen + 1);
             GetPrivateProfileString(Section, Key, "", temp,
-             4001, FileName);
+             cConfig.MaxValueLen + 1, FileName);
             return temp.ToString();
         }
     }

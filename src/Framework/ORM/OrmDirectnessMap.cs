@@ -16,8 +16,7 @@ namespace TorsaRen.Framework.ORM
             // out.
             if(propertyInfo.CanWrite)
             {
-                OrmValueAttribute arrtibute = new OrmValueAttribute();
-                return arrtibute;
+                return new OrmValueAttribute();
             }
             return null;
         }

@@ -819,7 +819,7 @@ namespace TorsaRen.Framework.ORM
         #endregion
         #endregion
 
-        #region IOrmPlanars
+        #region IOrmPlanar
         public T QueryOne(params WhereAtom[] where)
         {
             IList<T> results = Query(where);
