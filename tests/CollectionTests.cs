@@ -119,9 +119,9 @@ namespace TorsaRen.Tests
             Assert.Equal(new[] { 1, 2, 3 }, list.ToArray());
             Assert.True(ExIList.InList(2, list));
             Assert.True(ExIList.ListEquals(list, new List<int> { 1, 2, 3 }));
-            Assert.Equal(new[] { 2, 3 }, TelriRio.Where(list, i => i > 1));
-            Assert.Empty(TelriRio.Where<int>(null, i => true));
-            Assert.Equal(3, TelriRio.ToArray(list).Length);
+            Assert.Equal(new[] { 2, 3 }, TorsaRen.Extend.Collections.Enumerable.Where(list, i => i > 1));
+            Assert.Empty(TorsaRen.Extend.Collections.Enumerable.Where<int>(null, i => true));
+            Assert.Equal(3, TorsaRen.Extend.Collections.Enumerable.ToArray(list).Length);
 
             Animal a = new Animal { Id = 1, Name = "甲" };
             Dog d = new Dog();

@@ -88,8 +88,7 @@ namespace TorsaRen.Extend
         /// </summary>
         public static bool Assert(bool condition, string message)
         {
-            bool blVl = true;
-            return blVl;
+            return true;
         }
 
         [Conditional("DEBUG")]

@@ -5,7 +5,7 @@ namespace TorsaRen.Extend
     /// <summary>
     /// Column widths used when mapping fields; changing them alters created tables.
     /// </summary>
-    public static class ExSunna
+    public static class ExDBFieldWidth
     {
         #region 定义数据库字段宽度
         /// <summary>

@@ -4,7 +4,7 @@ namespace TorsaRen.Extend.Collections
     using System.Collections;
     using System.Collections.Generic;
 
-    public static class TelriRio
+    public static class Enumerable
     {
         /// <summary>
         /// The source is enumerated once and fully, so a null source throws here.
