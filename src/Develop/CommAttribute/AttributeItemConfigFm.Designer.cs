@@ -237,7 +237,7 @@ namespace TorsaRen.Develop.CommAttribute
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "调查条目编辑";
             this.Load += new System.EventHandler(this.AttributeItemConfigFm_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.BabyAttributeEditFm_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.AttributeItemConfigFm_FormClosing);
             this.panel1.ResumeLayout(false);
             this.panel2.ResumeLayout(false);
             this.panel2.PerformLayout();

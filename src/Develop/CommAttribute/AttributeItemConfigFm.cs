@@ -90,7 +90,7 @@ namespace TorsaRen.Develop.CommAttribute
         #endregion  控件设置
 
         #region 按钮事件
-        private void BabyAttributeEditFm_FormClosing(object sender, FormClosingEventArgs e)
+        private void AttributeItemConfigFm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // On any close but OK, Value is set to null, so the caller must read Value only after
             // an OK result.

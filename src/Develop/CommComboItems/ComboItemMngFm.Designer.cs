@@ -139,7 +139,7 @@ namespace TorsaRen.Develop.CommComboItems
             this.MinimumSize = new System.Drawing.Size(500, 400);
             this.Name = "ComboItemMngFm";
             this.Text = "定制项管理";
-            this.Load += new System.EventHandler(this.DictMngFm_Load);
+            this.Load += new System.EventHandler(this.ComboItemMngFm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.CrmDictGrid)).EndInit();
             this.CrmDictTs.ResumeLayout(false);
             this.CrmDictTs.PerformLayout();

@@ -25,7 +25,7 @@ namespace TorsaRen.Develop.CommComboItems
             InitializeComponent();
         }
 
-        private void DictMngFm_Load(object sender, EventArgs e)
+        private void ComboItemMngFm_Load(object sender, EventArgs e)
         {
             this.Text = BizRule.ModuleText + "配置";
             // The grid is bound to an empty list first, so DictBind is never null when

@@ -1,26 +1,22 @@
+using System.Collections.Generic;
 using TorsaRen.Framework.CommWhere;
 
 namespace TorsaRen.Develop.CommDictionary
 {
     /// <summary>
-    /// Invalid is zero so a default-initialised value is never mistaken for a real nature.
+    /// Persistence for dictionary nodes; the Can checks are on IDictionaryNodeMng.
     /// </summary>
-    public enum eDictNature
+    public interface IDictionaryNodeDAC
     {
-        Invalid = 0,
-        Fixed = 1,
-        System = 2,
-        User = 3
-    }
+        DictionaryNode GetNode(long id);
 
-    /// <summary>
-    /// Invalid is zero, matching eDictNature, so an unset structure is detectable.
-    /// </summary>
-    public enum eDictStructure
-    {
-        Invalid = 0,
-        Small = 1,
-        Abundance = 2,
-        Tree = 3,
+        /// <summary>
+        /// Accepts zero or more WhereAtom conditions through params.
+        /// </summary>
+        IList<DictionaryNode> Query(params WhereAtom[] where);
+
+        void AddNode(DictionaryNode node);
+        void DeleteNode(DictionaryNode node);
+        void UpdateNode(DictionaryNode node);
     }
 }

@@ -18,7 +18,7 @@ namespace TorsaRen.Develop.Sample
         /// <param name="aRect"></param>
         /// <param name="aLocation"></param>
         /// <returns></returns>
-        public static bool Comprisal(Rectangle aRect, Point aLocation)
+        public static bool Contains(Rectangle aRect, Point aLocation)
         {
             // Edges are inclusive: a point on Right or Bottom counts as inside, though
             // Rectangle.Contains would exclude it.
@@ -36,7 +36,7 @@ namespace TorsaRen.Develop.Sample
         public static bool Overlap(Rectangle RectA, Rectangle RectB)
         {
             // The spans overlap on both axes, so a cross shape, where neither holds a corner of the
-            // other, overlaps too; as in Comprisal, edges are inclusive, so rectangles that only
+            // other, overlaps too; as in Contains, edges are inclusive, so rectangles that only
             // touch along an edge return true.
             return RectA.Left <= RectB.Right && RectB.Left <= RectA.Right && RectA.Top <= RectB.Bottom && RectB.Top <= RectA.Bottom;
         }
