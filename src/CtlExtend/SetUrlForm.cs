@@ -108,7 +108,7 @@ namespace TorsaRen.CtlExtend
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void SetStringForm_Shown(object sender, EventArgs e)
+        private void SetUrlForm_Shown(object sender, EventArgs e)
         {
             // Shown fires after the caller has set Value, so this undoes the enable that
             // assignment caused. OK then turns on only after the user edits the text.

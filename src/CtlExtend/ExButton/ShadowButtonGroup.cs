@@ -20,7 +20,7 @@ namespace TorsaRen.CtlExtend.ExButton
 	public class ShadowButtonGroup : UserControl, IStrItemsParent
 	{
 		private System.ComponentModel.IContainer components = null;
-		private ShadowButton groutButton;
+		private ShadowButton groupButton;
 
 		#region 可绑定属性
 
@@ -47,9 +47,9 @@ namespace TorsaRen.CtlExtend.ExButton
 				return;
 			}
 			Pen pen = new Pen( Color.Black, 1);
-			int lineSplitX = groutButton.Left + groutButton.Width + distance_GroupItem/2;
-			int groupRight = groutButton.Left + groutButton.Width;
-			int groupCenter = groutButton.Top + (groutButton.Height / 2);
+			int lineSplitX = groupButton.Left + groupButton.Width + distance_GroupItem/2;
+			int groupRight = groupButton.Left + groupButton.Width;
+			int groupCenter = groupButton.Top + (groupButton.Height / 2);
 			e.Graphics.DrawLine(pen, groupRight, groupCenter, lineSplitX, groupCenter);
 
 			int minY = groupCenter;
@@ -76,7 +76,7 @@ namespace TorsaRen.CtlExtend.ExButton
 				// White pixels are made transparent on a copy, so the source Image is not changed.
 				Bitmap img = new Bitmap(Image);
 				img.MakeTransparent(Color.White);
-				e.Graphics.DrawImage(img, groutButton.Left + ImageLeft, groutButton.Top + ImageTop);
+				e.Graphics.DrawImage(img, groupButton.Left + ImageLeft, groupButton.Top + ImageTop);
 				img.Dispose();
 			}
 		}
@@ -214,11 +214,11 @@ namespace TorsaRen.CtlExtend.ExButton
 		{
 			get
 			{
-				return groutButton.Text;
+				return groupButton.Text;
 			}
 			set
 			{
-				this.groutButton.Text = value;
+				this.groupButton.Text = value;
 			}
 		}
 
@@ -243,8 +243,8 @@ namespace TorsaRen.CtlExtend.ExButton
 		[Description("填充的颜色")]
 		public Color FillColor
 		{
-			get { return groutButton.FillColor; }
-			set { groutButton.FillColor = value;
+			get { return groupButton.FillColor; }
+			set { groupButton.FillColor = value;
 				foreach (ShadowButton button in Buttons)
 				{
 					button.FillColor = FillColor;
@@ -270,19 +270,19 @@ namespace TorsaRen.CtlExtend.ExButton
 			distance_ItemItem = 6;
 
 			InitializeComponent();
-			// groutButton is created after InitializeComponent; a Resize raised earlier (the
+			// groupButton is created after InitializeComponent; a Resize raised earlier (the
 			// form's auto-scaling can raise one) is skipped until it exists.
-			groutButton = new ShadowButton();
-			groutButton.ForeColor = SystemColors.ControlText;
-			groutButton.Left = 10;
-			groutButton.ShadowColor = Color.Crimson;
-			groutButton.Parent = this;
-			groutButton.ReadOnly = true;
-			groutButton.AfterPaint += new PaintEventHandler(groutButtonPaint);
+			groupButton = new ShadowButton();
+			groupButton.ForeColor = SystemColors.ControlText;
+			groupButton.Left = 10;
+			groupButton.ShadowColor = Color.Crimson;
+			groupButton.Parent = this;
+			groupButton.ReadOnly = true;
+			groupButton.AfterPaint += new PaintEventHandler(groupButtonPaint);
 			Locate();
 		}
 
-		void groutButtonPaint(object sender, PaintEventArgs e)
+		void groupButtonPaint(object sender, PaintEventArgs e)
 		{
 			if (Image == null)
 			{
@@ -325,17 +325,17 @@ namespace TorsaRen.CtlExtend.ExButton
 		}
 
 		#region 内部操作
-		void EscaladeButtonGroup_Resize(object sender, EventArgs e)
+		void ShadowButtonGroup_Resize(object sender, EventArgs e)
 		{
-			if (groutButton != null)
+			if (groupButton != null)
 			{
 				Locate();
 			}
 		}
 
-		void EscaladeButtonGroup_ForeColorChanged(object sender, EventArgs e)
+		void ShadowButtonGroup_ForeColorChanged(object sender, EventArgs e)
 		{
-			groutButton.ForeColor = this.ForeColor;
+			groupButton.ForeColor = this.ForeColor;
 			foreach (ShadowButton button in Buttons)
 			{
 				button.ForeColor = this.ForeColor;
@@ -363,16 +363,16 @@ namespace TorsaRen.CtlExtend.ExButton
 		/// </summary>
 		protected void Locate()
 		{
-			groutButton.Width = buttonWidth_Group;
-			groutButton.Height = this.buttonHeight;
-			groutButton.Top = (Height - this.buttonHeight) / 2;
+			groupButton.Width = buttonWidth_Group;
+			groupButton.Height = this.buttonHeight;
+			groupButton.Top = (Height - this.buttonHeight) / 2;
 
 			int n = 0;
 			foreach (ShadowButton item in Buttons)
 			{
 				item.Width = buttonWidth_Item;
 				item.Height = this.buttonHeight;
-				item.Left = groutButton.Left + groutButton.Width + distance_GroupItem;
+				item.Left = groupButton.Left + groupButton.Width + distance_GroupItem;
 				// (n*2+1-Count) runs -Count+1, ..., Count-1 in steps of 2; because (h+d)/2 uses
 				// integer division, an odd h+d loses a pixel per step.
 				item.Top = (Height - this.buttonHeight) / 2
@@ -406,8 +406,8 @@ namespace TorsaRen.CtlExtend.ExButton
 			this.ForeColor = System.Drawing.SystemColors.Desktop;
 			this.Name = "EscaladeButtonGroup";
 			this.Size = new System.Drawing.Size(421, 248);
-			this.Resize += new System.EventHandler(this.EscaladeButtonGroup_Resize);
-			this.ForeColorChanged += new System.EventHandler(this.EscaladeButtonGroup_ForeColorChanged);
+			this.Resize += new System.EventHandler(this.ShadowButtonGroup_Resize);
+			this.ForeColorChanged += new System.EventHandler(this.ShadowButtonGroup_ForeColorChanged);
 			this.ResumeLayout(false);
 		}
 		#endregion

@@ -107,7 +107,7 @@ namespace TorsaRen.CtlExtend
             this.Name = "SetStringForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "设置服务器地址";
-            this.Shown += new System.EventHandler(this.SetStringForm_Shown);
+            this.Shown += new System.EventHandler(this.SetUrlForm_Shown);
             this.ResumeLayout(false);
             this.PerformLayout();
 
