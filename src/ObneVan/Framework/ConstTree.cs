@@ -33,16 +33,16 @@ namespace TorsaRen.ObneVan.Framework
             node.Name = type.Name;
             node.Description = GetClassDescription(type);
 
-            foreach (FieldInfo file in type.GetFields(BindingFlags.Static | BindingFlags.Public))
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public))
             {
-                if (file.FieldType == typeof(int) || 
-                    file.FieldType == typeof(short) || 
-                    file.FieldType == typeof(long))
+                if (field.FieldType == typeof(int) || 
+                    field.FieldType == typeof(short) || 
+                    field.FieldType == typeof(long))
                 {
                     // Every value is narrowed to int; a long outside the int range throws an
                     // OverflowException.
-                    int value = Convert.ToInt32(file.GetValue(null));
-                    string description = GetFieldInfoDescription(file);
+                    int value = Convert.ToInt32(field.GetValue(null));
+                    string description = GetFieldInfoDescription(field);
 
                     // 0 is reserved as "no selection", which SetSelect and GetSelect rely on, so
                     // no constant may use it.
@@ -61,7 +61,7 @@ namespace TorsaRen.ObneVan.Framework
                     }
 
                     node.AddItem(new ConstTreeNode() {
-                        Name = file.Name,
+                        Name = field.Name,
                         Id = value,
                         Description = description,
                     });
@@ -89,9 +89,9 @@ namespace TorsaRen.ObneVan.Framework
             return null;
         }
 
-        private static string GetFieldInfoDescription(FieldInfo fileInfo)
+        private static string GetFieldInfoDescription(FieldInfo fieldInfo)
         {
-            foreach (var attr in fileInfo.GetCustomAttributes(false))
+            foreach (var attr in fieldInfo.GetCustomAttributes(false))
             {
                 if (attr is System.ComponentModel.DescriptionAttribute)
                 {
