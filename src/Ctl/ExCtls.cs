@@ -63,17 +63,16 @@ namespace TorsaRen.Ctl
             // sender must be a Control; a non-control sender makes thisControl null and the next
             // line throws.
             Control thisControl = sender as Control;
-            int size = thisControl.TabIndex;
             Control rValue = null;
-            Control last = null;
+            Control first = null;
             foreach (Control sc in Controls)
             {
                 if (sc != thisControl && sc.TabStop && sc.Enabled && sc.Visible)
                 {
                     // Tracks the lowest TabIndex among candidates so focus can wrap around to the
                     // first field when nothing follows the sender.
-                    if (last == null || last.TabIndex > sc.TabIndex)
-                        last = sc;
+                    if (first == null || first.TabIndex > sc.TabIndex)
+                        first = sc;
                     // Only controls in the given collection are compared, so a sender nested in
                     // another container is compared against the wrong siblings.
                     if (sc.TabIndex > thisControl.TabIndex)
@@ -84,7 +83,7 @@ namespace TorsaRen.Ctl
                 }
             }
             if (rValue == null)
-                rValue = last;
+                rValue = first;
             if (rValue != null)
                 rValue.Focus();
         }
@@ -128,17 +127,17 @@ namespace TorsaRen.Ctl
             {
                 return null;
             }
-            Control icon = null;
-            Point pointm = Cursor.Position;
-            ctl = parentForm.GetChildAtPoint(parentForm.PointToClient(pointm));
+            Control topCtl = null;
+            Point mousePoint = Cursor.Position;
+            ctl = parentForm.GetChildAtPoint(parentForm.PointToClient(mousePoint));
             // Descends through nested children under the cursor; the last non-null hit is the
             // deepest visible control.
             while (ctl != null)//显示最前面的一支
             {
-                icon = ctl;
-                ctl = ctl.GetChildAtPoint(ctl.PointToClient(pointm));
+                topCtl = ctl;
+                ctl = ctl.GetChildAtPoint(ctl.PointToClient(mousePoint));
             }
-            return icon;
+            return topCtl;
         }
     }
 }
